@@ -1,0 +1,29 @@
+using UnityEngine;
+
+[System.Serializable]
+[ExecuteInEditMode]
+public class DrawCoinPos : MonoBehaviour {
+	private Obstacle ob;
+	
+	public virtual void Start () {
+
+	}
+	
+	public virtual void Update () {
+		DrawFreeWay();
+	}
+	
+	public virtual void DrawFreeWay () {
+		foreach (Transform i in GameObject.Find("Track/TrackPoints").transform)
+			foreach (Transform j in i)
+			if (j.GetComponent(typeof(Obstacle)))
+				for (int v = 0; v < ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles.Length; v++) {
+					float[] at = ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles;
+					at[v] = Mathf.Repeat(at[v], 360);
+					Vector3 start = j.position;
+					Vector3 dir = j.position + j.TransformDirection(new Vector3(Mathf.Sin(at[v] * 0.0174532924f), Mathf.Cos(at[v] * 0.0174532924f), 0)).normalized * 4;
+					Debug.DrawLine(start, dir, new Color(1, 0.4f, 0));
+				}
+		
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Enemy : MonoBehaviour {
+	public GameObject drone;
+	
+	public virtual void Start () {
+	}
+	
+	public virtual void Update () {
+		transform.localRotation = Quaternion.Lerp(transform.localRotation, ((Component)Globals.player).transform.parent.localRotation, Time.deltaTime * 5);
+		
+		drone.transform.rotation = Quaternion.LookRotation(drone.transform.position - ((Component)Camera.main).transform.position, transform.up);
+	}
+}

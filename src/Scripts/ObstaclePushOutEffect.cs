@@ -1,0 +1,52 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ObstaclePushOutEffect : MonoBehaviour{
+
+    private bool flag;
+    private float alpha;
+    private float srcAlpha;
+    private float timer;
+
+    private bool isStateOut;
+
+    public AudioClip clipOut;
+    public AudioClip clipIn;
+
+    public void Start(){
+        flag=false;
+    }
+    public void Update () {
+        if (!flag){
+            flag=true;
+            timer=Time.time;
+            GetComponent<AudioSource>().Play();
+        }
+    }
+    public void Reset(){
+        flag=false;
+        srcAlpha=alpha;
+        GetComponent<AudioSource>().Stop();
+    }
+    public void SetStateOut(bool state){
+        if (state){
+            GetComponent<AudioSource>().clip=clipOut;
+            GetComponent<AudioSource>().volume=1;
+        }else{
+            GetComponent<AudioSource>().clip=clipIn;
+            GetComponent<AudioSource>().volume=0.2f;
+        }
+        isStateOut=state;
+    }
+    public void Disable(){
+        flag=true;
+        GetComponent<AudioSource>().Stop();
+
+        alpha = 0;
+        srcAlpha=0;
+        gameObject.SetActive(false);
+    }
+    public void Flash(){
+
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TestRect : MonoBehaviour {
+
+	public virtual void Start () {
+		print("RectTransform : " +((RectTransform)((RectTransform)GetComponent(typeof(RectTransform)))).localScale);
+	}
+	
+	public virtual void Update () {
+
+	}
+}
