@@ -556,9 +556,9 @@ public class TextCaret : MonoBehaviour
 	{
 		float alpha;
 		alpha = ((Mathf.PingPong(Time.time * 2.0f, 0.8f) <= 0.4f) ? 0.0f : 0.6f);
-		Color color = ((Image) GetComponent(typeof(Image))).color;
+		Color color = ((UnityEngine.UI.Image) GetComponent(typeof(UnityEngine.UI.Image))).color;
 		color.a = alpha;
-		((Image) GetComponent(typeof(Image))).color = color;
+		((UnityEngine.UI.Image) GetComponent(typeof(UnityEngine.UI.Image))).color = color;
 	}
 
 	public new virtual void Main() {}
@@ -626,7 +626,7 @@ public class Test : MonoBehaviour
 [System.Serializable]
 public class TimeDilationEffect : MonoBehaviour
 {
-	public Image img;
+	public UnityEngine.UI.Image img;
 
 	public virtual void Start() {}
 

@@ -43,12 +43,12 @@ public class HUD : MonoBehaviour
 		bool flag = false;
 		float timer = Time . realtimeSinceStartup;
 
-		Image image = (Image)timeBonusValue . transform . parent . gameObject . GetComponent (typeof(Image));
+		UnityEngine.UI.Image image = (UnityEngine.UI.Image)timeBonusValue . transform . parent . gameObject . GetComponent (typeof(UnityEngine.UI.Image));
 		Text text = timeBonusValue;
 		text . text = Globals . timeBonus . ToString ();
 
 		if (id == 1) {
-			image = (Image)pushBonusValue . transform . parent . gameObject . GetComponent (typeof(Image));
+			image = (UnityEngine.UI.Image)pushBonusValue . transform . parent . gameObject . GetComponent (typeof(UnityEngine.UI.Image));
 			text = pushBonusValue;
 			text . text = Globals . pushBonus . ToString ();
 		}

@@ -1089,12 +1089,12 @@ public class Menu2D : MonoBehaviour
 		Sys.ChangeQuality();
 	}
 	
-	public void SettingsSensivity( Slider slider )
+	public void SettingsSensivity( UnityEngine.UI.Slider slider )
 	{
 		Globals.sensivity = slider.value;
 	}
 	
-	public void UpdateBtnSend( Button btn )
+	public void UpdateBtnSend( UnityEngine.UI.Button btn )
 	{
 		if( Globals.bestScore > Globals.lastSendedScore && Globals.bestScore > 0 )
 		{

@@ -10,7 +10,7 @@ public class Button2D : MonoBehaviour
     public float normalAlpha = 0.6f;
     public Sprite pressedSpr;
     public float pressedAlpha = 1f;
-    public Image uiImage;
+    public UnityEngine.UI.Image uiImage;
     public Text uiText;
     public Outline uiTextGlow;
     public RectTransform uiRect;
