@@ -25,9 +25,9 @@ public class Obstacle : MonoBehaviour{
     [System.NonSerialized]
     public static bool isPushed;
 
-    private GameObject[] crackedModel;
-    private CrackedFragment[] fragments;
-    private GameObject[] normalModel;
+    public GameObject[] crackedModel;
+    public CrackedFragment[] fragments;
+    public GameObject[] normalModel;
 
     private bool soundFlag;
     private bool destroyFlag;

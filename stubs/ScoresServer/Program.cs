@@ -161,8 +161,7 @@ namespace ScoresServer
             server.Start();
             Console.WriteLine("Scores server listening on 127.0.0.1:" + server.Port);
             Console.Out.Flush();
-            Console.In.ReadToEnd(); // block until stdin is closed (or the process is killed)
-            server.Stop();
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite); // until the process is stopped
         }
     }
 }

@@ -42,6 +42,9 @@ namespace UnityEngine
 		// Keeps an object and its children out of the scene: no messages, only copies by Instantiate live.
 		public static void MakePrefab(GameObject go) { foreach (GameObject o in Tree(go)) o.inScene = false; }
 
+		// The scene's objects that have no parent.
+		public static GameObject[] Roots() => objects.Where(o => o.inScene && !o.destroyed && o.transform.parent is null).ToArray();
+
 		public static void Load()
 		{
 			loaded = true;

@@ -1,0 +1,39 @@
+using UnityEngine;
+using Xunit;
+
+public class LaunchTests : Game
+{
+	[Fact]
+	public void FirstLaunchStoresDefaultsAndTheNextShowsWhatWasSaved()
+	{
+		Launch();
+		Assert.Equal(1, Globals.launchCounter);
+		Assert.Equal("Player", Globals.playerName);
+		Assert.Equal(new[] { 1, 1, 1 }, new[] { Globals.sound, Globals.music, Globals.graphics });
+		Assert.Equal(0, Globals.ch);
+		Assert.False(Sys.CheckCoinsFailed());
+		Assert.Equal("HighQuality", Globals.data.gfxMaterials[0].main.shader.name);
+		Assert.Equal("StormScenery(Clone)", Globals.envContainer.GetChild(0).name);
+		Assert.True(Globals.track.GetComponent<Animation>()["MotorAnim"].time > 0.9f, "the track idles");
+
+		Globals.coins = 120;
+		Globals.tokens = 7;
+		Sys.SaveCoins();
+		Globals.score = 4321;
+		Sys.SaveScore();
+		Globals.graphics = 0;
+		Sys.SaveParameters();
+		Launch();
+
+		Assert.Equal(2, Globals.launchCounter);
+		Assert.Equal(0, Globals.ch);
+		Assert.Equal(MD5.MD5Sum("4321ANTICHEAT_SALT_PLACEHOLDER"), Globals.scoreHash);
+		Assert.Equal("LowQuality", Globals.data.gfxMaterials[0].main.shader.name);
+		Assert.Equal(0, Globals.envContainer.childCount);
+		string main = Run("show Menu/Main");
+		Assert.Contains("BestScore [Image]\n    Text [Text] \"4 321\"", main);
+		Assert.Contains("Coins [Image]\n    Text [Text] \"120\"", main);
+		Assert.Contains("Tokens [Image]\n    Text [Text] \"7\"", main);
+		Assert.Empty(errors);
+	}
+}
