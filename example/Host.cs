@@ -69,7 +69,7 @@ public static class Host
 
 	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-	// What a UI event does: calls the method on the components of the object that have it.
+	// What a UI event does: calls the method on the object and on its components that have it.
 	// The last word is the argument when the method takes one; a path may hold spaces.
 	static void Call(string rest)
 	{
@@ -80,7 +80,7 @@ public static class Host
 			if (!target) continue;
 			string method = words[split];
 			string arg = split + 1 < words.Length ? string.Join(" ", words.Skip(split + 1)) : null;
-			foreach (Component c in target.GetComponents<Component>())
+			foreach (object c in target.GetComponents<Component>().Prepend<object>(target))
 			{
 				MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
 				if (m != null) m.Invoke(c, arg == null ? null : new[] { Argument(arg, m.GetParameters()[0].ParameterType) });

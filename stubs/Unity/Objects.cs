@@ -32,6 +32,9 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone.Copy(original, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.Copy(original, (position, rotation));
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.Copy(original, (position, rotation));
+
+		public static Object FindObjectOfType(Type type) => PlayerLoop.objects.Where(o => o.inScene && o.activeInHierarchy)
+			.SelectMany(o => o.components).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 	}
 
 	public sealed class GameObject : Object
@@ -164,7 +167,7 @@ namespace UnityEngine
 		{
 			for (; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						yield return f;
 		}
 

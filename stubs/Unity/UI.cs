@@ -17,7 +17,11 @@ namespace UnityEngine.UI
 		public bool resizeTextForBestFit;
 	}
 	public class Button : MonoBehaviour { public bool interactable = true; }
-	public class Slider : MonoBehaviour { public float value; }
+	public class Slider : MonoBehaviour
+	{
+		[SerializeField] float m_Value;
+		public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
+	}
 	public class Outline : MonoBehaviour { }
 	public class ScrollRect : MonoBehaviour
 	{

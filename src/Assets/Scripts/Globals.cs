@@ -174,6 +174,7 @@ public class Globals : MonoBehaviour
 		envContainer = GameObject . Find ("Env_Container") . transform;
 		menu = (Menu2D)GameObject . Find ("Menu") . GetComponent (typeof(Menu2D));
 		levelGen = (LevelGenerator)GameObject . Find ("GameController") . GetComponent (typeof(LevelGenerator));
+		menuBG = (MenuBG)FindObjectOfType (typeof(MenuBG));
 		mainAudioSource = (AudioSource)Camera . main . GetComponent (typeof(AudioSource));
 		gameColors = (GameColors)GameObject . Find ("GameController") . GetComponent (typeof(GameColors));
 		musicTheme = (AudioSource)GameObject . Find ("MusicTheme") . GetComponent (typeof(AudioSource));
