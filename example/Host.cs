@@ -10,15 +10,23 @@ using Object = UnityEngine.Object;
 
 public static class Host
 {
+	// The game's static fields as a new process has them.
+	static readonly (FieldInfo field, object value)[] initialState = InitialState();
+	static (FieldInfo, object)[] InitialState()
+	{
+		var state = new System.Collections.Generic.List<(FieldInfo, object)>();
+		foreach (Type t in typeof(Globals).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+		{
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) state.Add((f, f.GetValue(null)));
+		}
+		return state.ToArray();
+	}
+
 	public static void Start(bool gui)
 	{
-		// A new start of the player: the game's static state as a new process has it.
-		foreach (Type type in typeof(Globals).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
-		{
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		foreach (var (field, value) in initialState) field.SetValue(null, value);
 		PlayerLoop.Reset();
 		DeathPipeScene.Build(gui);
 		PlayerLoop.Load();

@@ -26,12 +26,52 @@ public abstract class Game : IDisposable
 	}
 
 	// Starts the host (again: what the last start saved on its way out is read back) and runs a second.
+	bool launched;
 	protected void Launch(bool gui = false, int seed = 1)
 	{
-		if (PlayerLoop.loaded) PlayerPrefs.Save();
+		if (launched) PlayerPrefs.Save();
+		launched = true;
 		UnityEngine.Random.InitState(seed);
 		Host.Start(gui);
 		Run("frames 60");
+	}
+
+	// What the Play button calls.
+	protected void Play() =>
+		Run("call Menu HideScreen @Menu/Main", "call Menu HideScreen @Menu/BackGradient", "call Menu SetMenuState 1", "call GameController StartGame");
+
+	protected static Transform Pivot => Globals.cameraControl.transform;
+
+	// Tilts the device toward an angle around the pipe, frame after frame, until the condition holds; false if it never did.
+	protected bool Steer(System.Func<float> angle, System.Func<bool> until, int frames = 600)
+	{
+		for (int i = 0; i < frames && !until(); i++)
+		{
+			float diff = Turned(Pivot.localEulerAngles.z, angle());
+			Run("tilt " + Mathf.Clamp(-diff / 15 * 5 / Mathf.Max(Globals.track.speed, 1), -1, 1).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+		Run("tilt 0");
+		return until();
+	}
+
+	// The angle around the pipe that the camera must be at to fly through a point of the scene.
+	protected static float AngleOf(Transform target, Transform point)
+	{
+		Vector3 local = point.InverseTransformPoint(target.position);
+		return Mathf.Repeat((float)System.Math.Atan2(local.x, -local.y) * Mathf.Rad2Deg, 360);
+	}
+
+	protected static float Turned(float from, float to) => Mathf.Repeat(to - from + 180, 360) - 180;
+
+	// Runs frames until the condition holds; false if it never did.
+	protected bool Until(System.Func<bool> condition, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (condition()) return true;
+			Run("frames 1");
+		}
+		return condition();
 	}
 
 	protected string Run(params string[] commands)

@@ -73,6 +73,7 @@ public class Obstacle : MonoBehaviour{
         colNum=collection.Length-1;
     }
     public void DeleteFromCollection(){
+        if (System.Array.IndexOf(collection,comp)<0) return; //Track.Clear has emptied the collection already
         Obstacle[] oldCollection=collection;
         collection=new Obstacle[oldCollection.Length-1];
         int counter=0;

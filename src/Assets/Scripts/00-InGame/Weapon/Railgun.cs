@@ -24,8 +24,8 @@ public class Railgun : MonoBehaviour
 	{
 		reloadFlag = true;
 
-		Globals.weaponID = 1;
-		Weapon.currentWeapon = 1;
+		Globals.weaponID = 2;
+		Weapon.currentWeapon = 2;
 
 		rgAngle = new Quaternion[2];
 		hit = new RaycastHit[2];
