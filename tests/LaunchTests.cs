@@ -36,4 +36,29 @@ public class LaunchTests : Game
 		Assert.Contains("Tokens [Image]\n    Text [Text] \"7\"", main);
 		Assert.Empty(errors);
 	}
+
+	[Fact]
+	public void TheRateLabelComesWhenTheLaunchesReachTheRateCounter()
+	{
+		for (int i = 1; i <= 4; i++)
+		{
+			Launch();
+			Assert.False(Globals.menu.rateThisLabel.activeSelf);
+		}
+		Launch();
+		Assert.True(Globals.menu.rateThisLabel.activeSelf);
+		Run("call Menu RateThis_Later", "call Menu/Main/RateThis SetActive false");
+		for (int i = 6; i <= 8; i++)
+		{
+			Launch();
+			Assert.False(Globals.menu.rateThisLabel.activeSelf);
+		}
+		Launch();
+		Assert.True(Globals.menu.rateThisLabel.activeSelf);
+		Run("call Menu RateThis_Rate");
+		Assert.Contains("Application.OpenURL: market://details?id=com.VelvaVan.DeathPipeFree", log);
+		Launch();
+		Assert.False(Globals.menu.rateThisLabel.activeSelf);
+		Assert.Equal(10, Globals.launchCounter);
+	}
 }
