@@ -78,6 +78,7 @@ public class Menu : MonoBehaviour {
 	private Vector2 quitMenuOffset;
 
 	private bool isKeyboard;
+	private TouchScreenKeyboard keyboard;
 
 	private Vector2 ringAnimOffset;
 
@@ -823,6 +824,12 @@ public class Menu : MonoBehaviour {
     //Button action
 	public virtual void Update() {
 
+		if(isKeyboard && keyboard.done) {
+			isKeyboard = false;
+			Globals.playerName = keyboard.text;
+			menuBtn = 999;
+		}
+
 		if(menuBtn == 1) {
 			Globals.gameState = State.game;
 			Globals.timer.ResetTimer();
@@ -977,6 +984,7 @@ public class Menu : MonoBehaviour {
 		}
 
 		if(menuBtn == 39) {
+			OpenKeyboard();
 		} 
 
 		if(menuBtn == 4) {
@@ -1186,10 +1194,17 @@ public class Menu : MonoBehaviour {
 	}
 
 	public virtual void SendScoreAfterKeyboard() {
+		OpenKeyboard();
+		StartCoroutine(ShowNameConfirm(4, 0));
+	}
+
+	public virtual void OpenKeyboard() {
+		keyboard = TouchScreenKeyboard.Open(Globals.playerName);
+		isKeyboard = true;
 	}
 
 	public virtual void SendScoreImmediately() {
-		string scoreHash = MD5.MD5Sum (string.Empty + Globals.bestScore + "YOUR_SCORE_SALT");
+		string scoreHash = MD5.MD5Sum (string.Empty + Globals.bestScore + "ANTICHEAT_SALT_PLACEHOLDER");
 		if(scoreHash.Equals(Globals.scoreHash)) {
 			clickable = false;
 			StartCoroutine(Sys.PostScoresData());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -74,6 +75,20 @@ public abstract class Game : IDisposable
 		return condition();
 	}
 
+	// Clicks the OnGUI button that `gui` says is drawn with the texture, where it says to touch it.
+	protected void Click(string texture)
+	{
+		string drawn = Run("gui");
+		string line = drawn.Split('\n').FirstOrDefault(l => l.StartsWith("texture " + texture + " "));
+		Assert.True(line != null, texture + " is not drawn:\n" + drawn);
+		string[] words = line.Split(' ');
+		string at = words[words.Length - 2] + " " + words[words.Length - 1];
+		Run("mouse down " + at, "mouse up " + at, "frames 30");
+	}
+
+	// Whether OnGUI drew a label with the text in the last frame.
+	protected bool Drawn(string text) => Run("gui").Split('\n').Any(l => l.StartsWith("label \"") && l.Contains(text));
+
 	protected string Run(params string[] commands)
 	{
 		string shown = "";
@@ -81,7 +96,7 @@ public abstract class Game : IDisposable
 		return shown;
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Application.logMessageReceived -= Record;
 		File.Delete(prefs);

@@ -5,16 +5,6 @@ using Xunit;
 // The old OnGUI menu (Menu.cs), played with clicks where `gui` says each button is drawn.
 public class GuiMenuTests : Game
 {
-	protected void Click(string texture)
-	{
-		string drawn = Run("gui");
-		string line = drawn.Split('\n').FirstOrDefault(l => l.StartsWith("texture " + texture + " "));
-		Assert.True(line != null, texture + " is not drawn:\n" + drawn);
-		string[] words = line.Split(' ');
-		string at = words[words.Length - 2] + " " + words[words.Length - 1];
-		Run("mouse down " + at, "mouse up " + at, "frames 30");
-	}
-
 	[Fact]
 	public void SettingsTogglesTheSliderOkAndDefault()
 	{

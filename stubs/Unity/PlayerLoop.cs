@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Object> toDestroy = new List<Object>();
 		static double time, realtime;
+		static bool running;	// inside Frame(); what the host does between frames takes effect in the next one
 		static readonly string[] messageNames = { "Awake", "Start", "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
 
 		public static bool loaded { get; private set; }
@@ -53,6 +54,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			running = true;
 			Time.frameCount++;
 			realtime += 1 / 60.0;
 			Time.realtimeSinceStartup = (float)realtime;
@@ -81,6 +83,7 @@ namespace UnityEngine
 				if (Live(b) && b.started && b.isActiveAndEnabled && b.messages.ContainsKey("OnGUI")) { GUI.Begin(); Call(b, "OnGUI"); }
 			DestroyPending();
 			Input.EndFrame();
+			running = false;
 		}
 
 		static bool Live(MonoBehaviour b) => !b.destroyed && b.gameObject.inScene;
@@ -183,7 +186,7 @@ namespace UnityEngine
 				}
 				if (top.Current is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.waitFor = top.Current;
-				c.yieldFrame = Time.frameCount;
+				c.yieldFrame = Time.frameCount + (running ? 0 : 1);
 				return;
 			}
 		}

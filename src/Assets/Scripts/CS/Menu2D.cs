@@ -732,7 +732,7 @@ public class Menu2D : MonoBehaviour
 	
 	public void PostScoresDataUI()
 	{
-		if( (Globals.scoreHash.Equals(MD5.MD5Sum(Globals.bestScore + "ANTI_CHEAT_SALT")) == false) ||		 
+		if( (Globals.scoreHash.Equals(MD5.MD5Sum(Globals.bestScore + "ANTICHEAT_SALT_PLACEHOLDER")) == false) ||		 
 	     	Sys.CheckCoinsFailed() )
 		{
 			Globals.ch = 1;
@@ -905,10 +905,10 @@ public class Menu2D : MonoBehaviour
 		if( Globals.score > Globals.bestScore )
 		{
 			Globals.bestScore = Globals.score;		
-			Globals.scoreHash = MD5.MD5Sum( string.Empty + Globals.bestScore + "ANTI_CHEAT_SALT" );
+			Globals.scoreHash = MD5.MD5Sum( string.Empty + Globals.bestScore + "ANTICHEAT_SALT_PLACEHOLDER" );
 			PlayerPrefs.SetInt("PlayerBestScore", Globals.bestScore);	
 			PlayerPrefs.SetString("SystemHash", MD5.MD5Sum( Globals.launchCounter.ToString() + Globals.bestScore.ToString() + 
-			                                                Globals.lastSendedScore.ToString() + "REG_SECRET") );
+			                                                Globals.lastSendedScore.ToString() + "REG_SECRET_PLACEHOLDER") );
 		}
 	}
 	
@@ -919,7 +919,7 @@ public class Menu2D : MonoBehaviour
 		PlayerPrefs.SetString("PlayerName", Globals.playerName);
 		PlayerPrefs.SetInt("PlayerLastSendedScore", Globals.lastSendedScore);	
 		PlayerPrefs.SetString("SystemHash", MD5.MD5Sum( Globals.launchCounter.ToString() + Globals.bestScore.ToString() + 
-		                                                Globals.lastSendedScore.ToString() + "REG_SECRET") );
+		                                                Globals.lastSendedScore.ToString() + "REG_SECRET_PLACEHOLDER") );
 		
 		btnSend.interactable = false;
 	}
