@@ -1,26 +1,6 @@
 using UnityEngine;
 
+//the shadow planes show and hide with the shadow projectors
 [System.Serializable]
-public class ShadowPlane : MonoBehaviour{
-
-    [System.NonSerialized]
-    public static bool visibleState=true;
-
-    private bool oldVisibleState;
-
-    public void Start(){
-        oldVisibleState=!visibleState;
-    }
-    public void Update () {
-        if (oldVisibleState!=visibleState){
-            GetComponent<Renderer>().enabled=visibleState;
-            oldVisibleState=visibleState;
-        }
-    }
-    public static void TurnOff(){
-        visibleState=false;
-    }
-    public static void TurnOn(){
-        visibleState=true;
-    }
+public class ShadowPlane : ShadowProjector{
 }

@@ -75,7 +75,7 @@ namespace UnityEngine
 	public enum FontStyle { Normal, Bold }
 
 	[Serializable] public class GUIStyleState { public Color textColor = Color.black; }
-	[Serializable] public class RectOffset { public int left, right, top, bottom; }
+	[Serializable] public class RectOffset { public int left, right; }
 	public class GUIContent { public string text; public GUIContent(string text) { this.text = text; } }
 
 	[Serializable]
@@ -92,7 +92,7 @@ namespace UnityEngine
 		public Vector2 CalcSize(GUIContent content)
 		{
 			int size = fontSize > 0 ? fontSize : 13;
-			return new Vector2(content.text.Length * size * 0.55f + padding.left + padding.right, size * 1.25f + padding.top + padding.bottom);
+			return new Vector2(content.text.Length * size * 0.55f + padding.left + padding.right, size * 1.25f);
 		}
 	}
 

@@ -104,7 +104,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-		public static void DeleteAll() => Prefs.Clear();
 		public static void SetInt(string key, int value) => Prefs[key] = value;
 		public static void SetFloat(string key, float value) => Prefs[key] = value;
 		public static void SetString(string key, string value) => Prefs[key] = value;
@@ -136,7 +135,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone => request.IsCompleted;
 		public string text => request.Result.text;
 		public string error => request.Result.error;
 

@@ -7,8 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Texture : Object { public int width = 1, height = 1; }
-	public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
+	public class Texture : Object { }
+	public class Texture2D : Texture { public Texture2D(int width, int height) { } }
 	public class Sprite : Object { }
 	public class Mesh : Object { }
 	public class Font : Object { public Font() { } public Font(string name) { this.name = name; } }
@@ -110,7 +110,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float time, speed = 1;
 		public bool enabled;
-		public float length => clip.length;
 	}
 
 	public class AnimationClip : Object
@@ -133,7 +132,6 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName) => states.Add(new AnimationState { name = newName, clip = clip });
 		public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-		public bool isPlaying => states.Any(s => s.enabled);
 
 		// Plays the default clip; a clip that is already playing goes on from where it is.
 		public bool Play()
