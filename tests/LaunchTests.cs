@@ -18,7 +18,10 @@ public class LaunchTests : Game
 
 		Globals.coins = 120;
 		Globals.tokens = 7;
+		Globals.liveBonus = 2;
 		Sys.SaveCoins();
+		Globals.playerName = "Zoe";
+		Sys.SaveName();
 		Globals.score = 4321;
 		Sys.SaveScore();
 		Globals.graphics = 0;
@@ -26,6 +29,9 @@ public class LaunchTests : Game
 		Launch();
 
 		Assert.Equal(2, Globals.launchCounter);
+		Assert.Equal("Zoe", Globals.playerName);
+		Assert.Equal(1, Globals.nameChanged);
+		Assert.Contains("LiveBonus [Image]\n    Text [Text] \"2\"", Run("show Menu/BonusInfo"));
 		Assert.Equal(0, Globals.ch);
 		Assert.Equal(MD5.MD5Sum("4321ANTICHEAT_SALT_PLACEHOLDER"), Globals.scoreHash);
 		Assert.Equal("LowQuality", Globals.data.gfxMaterials[0].main.shader.name);

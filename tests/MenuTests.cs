@@ -72,7 +72,7 @@ public class MenuTests : Game
 	public void TheShopSellsForCoinsAndTokensAndKeepsWhatWasBought()
 	{
 		Launch();
-		Globals.coins = 12000;
+		Globals.coins = 17000;
 		Globals.tokens = 120;
 		Sys.SaveCoins();
 		Run("call Menu HideScreen @Menu/Main", "call Menu ShowScreen @Menu/Shop", "call Menu SetMenuState 6", "frames 30");
@@ -81,7 +81,7 @@ public class MenuTests : Game
 		Assert.True(Host.Find("Menu/GetItemConfirm").activeSelf);
 		Assert.Equal("200", Host.Find("Menu/GetItemConfirm/Price").GetComponent<UnityEngine.UI.Text>().text);
 		Run("call Menu GetItemConfirm", "frames 30");
-		Assert.Equal(11800, Globals.coins);
+		Assert.Equal(16800, Globals.coins);
 		Assert.Equal(20, Globals.timeBonus);
 		Assert.True(Host.Find("Menu/PurchaseMessage/Bought").activeSelf);
 
@@ -91,9 +91,14 @@ public class MenuTests : Game
 		Assert.False(Host.Find("Menu/Shop/levelhex/Icon").activeSelf);
 
 		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/warpbonus_infinity", "frames 30", "call Menu GetItemConfirm", "frames 30");
-		Assert.Equal(1800, Globals.coins);
+		Assert.Equal(6800, Globals.coins);
 		Assert.True(PurchasedItems.warpInfinity);
 		Assert.Equal("∞", Host.Find("Menu/BonusInfo/PushBonus/Text").GetComponent<UnityEngine.UI.Text>().text);
+
+		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/noads", "frames 30", "call Menu GetItemConfirm", "frames 30");
+		Assert.Equal(1800, Globals.coins);
+		Assert.False(Globals.menu.btnNoAds.activeSelf);
+		Assert.True(Host.Find("Menu/PurchaseMessage/NoAds").activeSelf);
 
 		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/levelplastic", "frames 30");
 		Assert.True(Host.Find("Menu/PurchaseMessage/FewCoins").activeSelf);
@@ -103,6 +108,7 @@ public class MenuTests : Game
 
 		Launch();
 		Assert.Equal(new[] { 1800, 20, 20 }, new[] { Globals.coins, Globals.tokens, Globals.timeBonus });
+		Assert.False(Globals.menu.btnNoAds.activeSelf);
 		Assert.True(Globals.data.scenes[1].unlocked && PurchasedItems.warpInfinity);
 		Assert.False(Globals.data.scenes[2].unlocked);
 		Assert.False(Host.Find("Menu/Shop/levelhex/Icon").activeSelf);

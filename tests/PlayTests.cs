@@ -7,6 +7,8 @@ public class PlayTests : Game
 	static Obstacle[] Obstacles => (Obstacle.collection ?? new Obstacle[0]).Where(o => o).ToArray();
 	static Obstacle NextObstacle => Obstacles.Where(o => Mathf.Repeat(o.num - Globals.track.nearestPointNumber, 165) > 3).OrderBy(o => Mathf.Repeat(o.num - Globals.track.nearestPointNumber, 165)).First();
 
+	static Coin[] Coins(Transform obstacle) => obstacle.Cast<Transform>().Select(t => t.GetComponent<Coin>()).Where(c => c).ToArray();
+
 	void GiveBonuses(int time, int push, int live)
 	{
 		Globals.timeBonus = time;
@@ -105,6 +107,14 @@ public class PlayTests : Game
 		Assert.Equal(3, Globals.coins);
 		Assert.Equal(0, Globals.ch);
 		Assert.Contains(Sys.NormalizeTextScore(best.ToString()), Run("show Menu/Main/BestScore"));
+
+		Globals.score = 100000;
+		Sys.SaveScore();
+		Play();
+		CrashIntoNextObstacle();
+		Assert.Equal(State.gameOver, Globals.gameState);
+		Assert.True(Globals.menu.liveBonusGetScreen.gameObject.activeSelf, "a score under half the best may be continued");
+		Assert.False(Globals.menu.liveBonusUseScreen.gameObject.activeSelf);
 		Assert.Empty(errors);
 	}
 
@@ -213,6 +223,28 @@ public class PlayTests : Game
 		Globals.score += 1000;
 		Run("frames 2");
 		Assert.Equal(1, Globals.ch);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void ACoinLineFillsThePointsBackToTheLastCoinOrIsTakenAway()
+	{
+		Launch();
+		Globals.gameState = State.game;
+		ObstacleSequence sequence = Globals.mainScene.obstacleSequences[0];
+		GameObject block = sequence.availableObstacles[0];
+		Coin first = Globals.levelGen.CreateCoin(0, sequence.CreateObstacle(block, 40, 1));
+		Coin last = Globals.levelGen.CreateCoin(0, sequence.CreateObstacle(block, 43, 1));
+		Globals.levelGen.CreateCoinLine(first, last, 2);
+		Coin[] line = Coins(last.transform.parent);
+		Assert.Equal(6, line.Length);
+		Assert.All(line.Skip(1), c => Assert.True(Vector3.Distance(c.transform.position, Globals.track.points[40].position) < 7));
+
+		Coin alone = Globals.levelGen.CreateCoin(0, sequence.CreateObstacle(block, 60, 1));
+		sequence.CreateObstacle(block, 55, 1);
+		Globals.levelGen.CreateCoinLine(Globals.levelGen.CreateCoin(0, sequence.CreateObstacle(block, 50, 1)), alone, 2);
+		Run("frames 1");
+		Assert.Single(Coins(alone.transform.parent));
 		Assert.Empty(errors);
 	}
 }
