@@ -31,7 +31,7 @@ public class LaunchTests : Game
 		Assert.Equal(2, Globals.launchCounter);
 		Assert.Equal("Zoe", Globals.playerName);
 		Assert.Equal(1, Globals.nameChanged);
-		Assert.Contains("LiveBonus [Image]\n    Text [Text] \"2\"", Run("show Menu/BonusInfo"));
+		Assert.Equal("2", Host.Find("Menu/BonusInfo/LiveBonus/Text").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.Equal(0, Globals.ch);
 		Assert.Equal(MD5.MD5Sum("4321ANTICHEAT_SALT_PLACEHOLDER"), Globals.scoreHash);
 		Assert.Equal("LowQuality", Globals.data.gfxMaterials[0].main.shader.name);
