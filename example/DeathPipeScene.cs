@@ -55,7 +55,7 @@ public static class DeathPipeScene
 			Obstacle("BlockCircle", new[] { 0f, 60f, 120f, 180f, 240f }, new[] { 60f }, 0),
 		};
 		GameObject[] coins = { Coin("Coin", true), Coin("Token", false) };
-		GameObject track = Track();
+		Track();
 		GameObject camera = GameObject.Find("Track/Motor/CameraPivot/Main Camera");
 		Weapon[] weapons = Weapons(camera, explosion);
 
@@ -73,7 +73,7 @@ public static class DeathPipeScene
 			fx.obPushIn = Make(go, "PushIn", Ts(typeof(AudioSource)), s => C<AudioSource>(s).clip = Clip("pushIn", 1)).GetComponent<AudioSource>();
 		});
 
-		GameObject menu = Menu(gui);
+		Menu(gui);
 		if (gui)
 			Make(null, "MenuBG", Ts(typeof(MenuBG)), bg =>
 			{
@@ -453,7 +453,7 @@ public static class DeathPipeScene
 				item.coinsPrice = it.price;
 				Txt(go, "Text", it.sku);
 				item.price = C<Text>(Txt(go, "Price", it.money));
-				Make(go, "Icon", Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)), i => C<UnityEngine.UI.Image>(i).sprite = null);
+				Make(go, "Icon", Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)));
 				item.currency = C<Text>(Txt(go, "Currency", "USD"));
 				Txt(go, "Cost", it.price + (it.sku.StartsWith("level") ? " tokens" : " coins"));
 			}))).ToArray();
