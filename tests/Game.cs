@@ -28,11 +28,11 @@ public abstract class Game : IDisposable
 
 	// Starts the host (again: what the last start saved on its way out is read back) and runs a second.
 	bool launched;
-	protected void Launch(bool gui = false, int seed = 1)
+	protected void Launch(bool gui = false)
 	{
 		if (launched) PlayerPrefs.Save();
 		launched = true;
-		UnityEngine.Random.InitState(seed);
+		UnityEngine.Random.InitState(1);
 		Host.Start(gui);
 		Run("frames 60");
 	}

@@ -29,9 +29,8 @@ namespace UnityEngine
 		// Destroyed at the end of the frame, as Unity does.
 		public static void Destroy(Object obj) { if (Alive(obj)) PlayerLoop.toDestroy.Add(obj); }
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone.Copy(original, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.Copy(original, (position, rotation));
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.Copy(original, (position, rotation));
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.Copy(original, position, rotation);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.Copy(original, position, rotation);
 
 		public static Object FindObjectOfType(Type type) => PlayerLoop.objects.Where(o => o.inScene && o.activeInHierarchy)
 			.SelectMany(o => o.components).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
@@ -227,7 +226,7 @@ namespace UnityEngine
 
 	static class Clone
 	{
-		internal static Object Copy(Object original, (Vector3 position, Quaternion rotation)? pose)
+		internal static Object Copy(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject root = original is Component c ? c.gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -235,8 +234,8 @@ namespace UnityEngine
 			foreach (var pair in map.ToList())
 				if (pair.Key is Component from) Serializer.CopyFields(from, pair.Value, map);
 			copy.name = root.name + "(Clone)";
-			if (pose != null) { copy.transform.position = pose.Value.position; copy.transform.rotation = pose.Value.rotation; }
-			else if (root.inScene) { copy.transform.position = root.transform.position; copy.transform.rotation = root.transform.rotation; }
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			PlayerLoop.Entered(copy);
 			return map[original];
 		}
