@@ -54,6 +54,11 @@ public static class DeathPipeScene
 			Obstacle("Block03", new[] { 0f, 120f, 240f }, new[] { 60f, 180f, 300f }, 0),
 			Obstacle("BlockCircle", new[] { 0f, 60f, 120f, 180f, 240f }, new[] { 60f }, 0),
 		};
+		// The random sequence's further obstacles: fillers, then the wide ones that LevelGenerator leaves room after.
+		GameObject[] fillers = { Obstacle("Block04", new[] { 90f }, new[] { 0f, 90f, 180f }, 0), Obstacle("Block05", new[] { 0f, 90f }, new[] { 90f, 180f }, 0),
+			Obstacle("Block06", new[] { 45f, 225f }, new[] { 45f, 225f }, 0) };
+		GameObject[] wide = { Obstacle("BlockWide2", new[] { 0f, 90f, 180f }, new[] { 90f }, 0), Obstacle("BlockWide3", new[] { 0f, 72f, 144f, 216f }, new[] { 72f }, 0),
+			Obstacle("BlockWideCircle", new[] { 0f, 45f, 90f, 135f, 180f, 225f, 270f }, new[] { 45f }, 0) };
 		GameObject[] coins = { Coin("Coin", true), Coin("Token", false) };
 		Track();
 		GameObject camera = GameObject.Find("Track/Motor/CameraPivot/Main Camera");
@@ -81,6 +86,7 @@ public static class DeathPipeScene
 					Make(bg, "Quad" + i, Ts(typeof(MeshRenderer), typeof(MenuBgQuad)), q => { Renderer(q, "MenuBgQuad"); q.transform.localPosition = new Vector3(i % 2 == 0 ? -6 : 6, -12 + 3 * i, 10); });
 			});
 
+		Make(null, "Developer", Ts(typeof(RectTransform), typeof(TestRect), typeof(CorTest), typeof(DrawCoinPos), typeof(Test), typeof(TestCrack)));
 		Make(null, "GameController", Ts(typeof(Globals), typeof(Data), typeof(Timer), typeof(LevelGenerator), typeof(GameColors),
 			typeof(GameController), typeof(GameInfo), typeof(Preloader)), go =>
 		{
@@ -96,11 +102,11 @@ public static class DeathPipeScene
 			timer.tmScore = Tm("Score"); timer.tmScoreClone = Tm("ScoreClone");
 			timer.tmCoins = Tm("Coins"); timer.tmCoinsClone = Tm("CoinsClone");
 			timer.tmTokens = Tm("Tokens"); timer.tmTokensClone = Tm("TokensClone");
-			Data(C<Data>(go), obstacles, coins, weapons, explosion, smoke);
+			Data(C<Data>(go), obstacles, fillers, wide, coins, weapons, explosion, smoke);
 		});
 	}
 
-	static void Data(Data data, GameObject[] obstacles, GameObject[] coins, Weapon[] weapons, GameObject explosion, GameObject smoke)
+	static void Data(Data data, GameObject[] obstacles, GameObject[] fillers, GameObject[] wide, GameObject[] coins, Weapon[] weapons, GameObject explosion, GameObject smoke)
 	{
 		data.coin = coins;
 		data.weapons = weapons;
@@ -128,6 +134,7 @@ public static class DeathPipeScene
 		string[] names = { "Storm", "Hex", "Plastic", "Snow", "Soon" };
 		string[] skus = { "", "levelhex", "levelplastic", "levelsnow", "" };
 		string[] types = { "spiral", "sin360", "sin720", "perlin", "rnd" };
+		int[] rndWideFrom = { 5, 6, 5, 7, 5 };	// LevelGenerator skips after the random sequence's obstacles from these indices on
 		data.scenes = names.Select((n, i) =>
 		{
 			Material sky = Mat(n + "Skybox");
@@ -136,12 +143,20 @@ public static class DeathPipeScene
 			{
 				name = n, id = i, sku = skus[i], unlocked = i == 0, skybox = sky, tube = Mat(n + "Tube"),
 				lightMaterials = new[] { Mat(n + "Light"), Mat("Obstacle") },
-				obstacleSequences = types.Select(t => new ObstacleSequence { name = t, type = t, availableObstacles = obstacles }).ToArray(),
+				obstacleSequences = types.Select(t => new ObstacleSequence { name = t, type = t, availableObstacles = t != "rnd" ? obstacles :
+					obstacles.Concat(fillers.Take(rndWideFrom[i] - obstacles.Length)).Concat(i == 2 ? new[] { wide[0], wide[2] } : wide.Take(2)).ToArray() }).ToArray(),
 				envObjects = i < 4 ? Scenery(n) : null,
 				soundtrack = Clip(n + "Theme", 120),
 				fogEnabled = i != 2, fogColor = Sys.HSV(i / 5f, 0.5f, 0.3f), fogDensity = 0.01f * (i + 1)
 			};
 		}).ToArray();
+		// The scene opens on the first level: its sky, fog and music, as SetGameScene sets them.
+		GameScene first = data.scenes[0];
+		RenderSettings.skybox = first.skybox;
+		RenderSettings.fog = first.fogEnabled;
+		RenderSettings.fogColor = first.fogColor;
+		RenderSettings.fogDensity = first.fogDensity;
+		GameObject.Find("MusicTheme").GetComponent<AudioSource>().clip = first.soundtrack;
 	}
 
 	static GameObject Scenery(string level)
@@ -213,14 +228,15 @@ public static class DeathPipeScene
 					go.transform.localRotation = at;
 					C<BoxCollider>(go).size = new Vector3(1.6f, 1.2f, 1);
 				});
-				for (int j = 0; j < 4; j++)
-					fragments.Add(C<CrackedFragment>(Make(cracked, "Fragment" + i + j, Ts(typeof(MeshRenderer), typeof(BoxCollider), typeof(CrackedFragment)), go =>
+				int rows = 6 / blocks.Length + 2;	// over 20 fragments in all: SplitOff ruins it below 20
+				for (int j = 0; j < 4 * rows; j++)
+					fragments.Add(C<CrackedFragment>(Make(cracked, "Fragment" + i + "_" + j, Ts(typeof(MeshRenderer), typeof(BoxCollider), typeof(CrackedFragment)), go =>
 					{
 						go.layer = 8;
 						Renderer(go, "Obstacle");
-						go.transform.localPosition = at * new Vector3(j % 2 * 0.8f - 0.4f, -Wall + j / 2 * 0.6f - 0.3f, 0);
+						go.transform.localPosition = at * new Vector3(j % 4 * 0.4f - 0.6f, -Wall - 0.6f + (j / 4 + 0.5f) * 1.2f / rows, 0);
 						go.transform.localRotation = at;
-						C<BoxCollider>(go).size = new Vector3(0.8f, 0.6f, 1);
+						C<BoxCollider>(go).size = new Vector3(0.4f, 1.2f / rows, 1);
 					})));
 			}
 			ob.colliders = colliders.transform;
@@ -346,8 +362,11 @@ public static class DeathPipeScene
 			weapon.rocketLauncherLeft = Launcher("LauncherLeft", -0.4f);
 			weapon.rl = new[] { weapon.rocketLauncherRight, weapon.rocketLauncherLeft };
 		});
-		GameObject laser = Prefab(Make(null, "Laser", Ts(typeof(RailgunBeam)), go =>
-			C<RailgunBeam>(go).beam = Make(go, "Beam", Mesh, b => Renderer(b, "Laser")).transform));
+		GameObject laser = Prefab(Make(null, "Laser", Type.EmptyTypes, go => Make(go, "Beam", Ts(typeof(MeshRenderer), typeof(RailgunBeam)), b =>
+		{
+			Renderer(b, "Laser");
+			C<RailgunBeam>(b).beam = b.transform;
+		})));
 		Weapon railgun = Mount("WeaponRailgun", new Vector3(0, -0.3f, 0.5f), typeof(Railgun), go =>
 		{
 			var gun = C<Railgun>(go);
@@ -377,10 +396,16 @@ public static class DeathPipeScene
 		m2d.enabled = !gui;
 		UiElement Panel(string name, Action<GameObject> set = null, bool active = false) =>
 			C<UiElement>(Make(menu, name, Ts(typeof(RectTransform), typeof(CanvasGroup), typeof(UiElement)), set, active));
+		// A screen's element slides out along its vector as the screen hides, and back as it shows.
+		void Slides(GameObject go)
+		{
+			if (go.transform.parent.GetComponent<CanvasGroup>())
+				go.AddComponent<UiElement>().vector = RT(Make(go, "Vector", UI, v => RT(v).anchoredPosition = new Vector2(0, -200)));
+		}
 		GameObject Txt(GameObject parent, string name, string text, bool active = true) =>
-			Make(parent, name, Ts(typeof(RectTransform), typeof(Text)), go => C<Text>(go).text = text, active);
+			Make(parent, name, Ts(typeof(RectTransform), typeof(Text)), go => { C<Text>(go).text = text; Slides(go); }, active);
 		GameObject Group(GameObject parent, string name, string text, bool active = true) =>
-			Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)), go => Txt(go, "Text", text), active);
+			Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)), go => { Txt(go, "Text", text); Slides(go); }, active);
 		GameObject Button(GameObject parent, string name, params Type[] more) => Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(Button2D)).Concat(more).ToArray(), go =>
 		{
 			C<Button2D>(go).uiImage = C<UnityEngine.UI.Image>(go);
@@ -406,6 +431,7 @@ public static class DeathPipeScene
 			info.labTokens = Label(Group(main, "Tokens", ""));
 			Make(main, "LevelSwitcher", Ts(typeof(RectTransform), typeof(ScrollRect), typeof(LevelSwitcher)), go =>
 			{
+				Slides(go);
 				var switcher = C<LevelSwitcher>(go);
 				switcher.scrollrect = C<ScrollRect>(go);
 				GameObject content = Make(go, "Content", UI, c => RT(c).sizeDelta = new Vector2(2000, 200));

@@ -119,13 +119,18 @@ public static class Host
 		return t ? t.gameObject : null;
 	}
 
-	// The object and its active children: names, components, and the text that a Text or TextMesh shows.
+	// The object and its active children: names, components, the text that a Text or TextMesh shows,
+	// where it is (position, rotation in Euler angles) and the colour of a renderer's material (its light colour too).
 	public static string Show(Transform t, string indent)
 	{
 		var s = new StringBuilder(indent + t.name + (t.gameObject.activeInHierarchy ? "" : " (inactive)") + " [" +
 			string.Join(", ", t.gameObject.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]");
 		string text = t.GetComponent<UnityEngine.UI.Text>()?.text ?? t.GetComponent<TextMesh>()?.text;
 		if (!string.IsNullOrEmpty(text)) s.Append(" \"" + text + "\"");
+		s.Append(" at " + t.position + " rot " + t.eulerAngles);
+		Material material = t.GetComponent<Renderer>()?.sharedMaterial;
+		if (material != null)
+			s.Append(" colour " + material.color + (material.HasProperty("_LightColor") ? " light " + material.GetColor("_LightColor") : ""));
 		s.Append("\n");
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) s.Append(Show(child, indent + "  "));

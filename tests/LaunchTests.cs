@@ -15,6 +15,10 @@ public class LaunchTests : Game
 		Assert.Equal("HighQuality", Globals.data.gfxMaterials[0].main.shader.name);
 		Assert.Equal("StormScenery(Clone)", Globals.envContainer.GetChild(0).name);
 		Assert.True(Globals.track.GetComponent<Animation>()["MotorAnim"].time > 0.9f, "the track idles");
+		GameScene storm = Globals.data.scenes[0];
+		Assert.Equal(storm.skybox, RenderSettings.skybox);
+		Assert.True(RenderSettings.fog);
+		Assert.Equal(storm.soundtrack, Globals.musicTheme.clip);
 
 		Globals.coins = 120;
 		Globals.tokens = 7;
@@ -37,9 +41,9 @@ public class LaunchTests : Game
 		Assert.Equal("LowQuality", Globals.data.gfxMaterials[0].main.shader.name);
 		Assert.Equal(0, Globals.envContainer.childCount);
 		string main = Run("show Menu/Main");
-		Assert.Contains("BestScore [Image]\n    Text [Text] \"4 321\"", main);
-		Assert.Contains("Coins [Image]\n    Text [Text] \"120\"", main);
-		Assert.Contains("Tokens [Image]\n    Text [Text] \"7\"", main);
+		Assert.Matches("BestScore .*\n +Text \\[Text\\] \"4 321\"", main);
+		Assert.Matches("Coins .*\n +Text \\[Text\\] \"120\"", main);
+		Assert.Matches("Tokens .*\n +Text \\[Text\\] \"7\"", main);
 		Assert.Empty(errors);
 	}
 

@@ -6,6 +6,9 @@ public class MenuTests : Game
 {
 	bool Shows(string screen) => Host.Find("Menu/" + screen).activeSelf;
 
+	// The confirm screen's Buy button.
+	static readonly string[] Buy = { "call Menu HideScreen @Menu/GetItemConfirm", "call Menu GetItemConfirm", "frames 30" };
+
 	[Fact]
 	public void EscapeAndTheScreensButtonsMoveBetweenTheScreens()
 	{
@@ -64,6 +67,8 @@ public class MenuTests : Game
 		Assert.Equal(0.5f, Globals.sensivity);
 		Assert.Equal("HighQuality", Globals.data.gfxMaterials[0].main.shader.name);
 		Assert.Equal(1, Globals.envContainer.childCount);
+		Run("call Menu SettingsGraphics 1", "call Menu SettingsDefault", "frames 2");
+		Assert.Equal(1, Globals.envContainer.childCount);
 		Assert.True(Cloud.visibleState && ShadowProjector.visibleState && ShadowPlane.visibleState);
 		Assert.Empty(errors);
 	}
@@ -80,22 +85,26 @@ public class MenuTests : Game
 		Run("call Menu GetItem @Menu/Shop/timebonus_20", "frames 30");
 		Assert.True(Host.Find("Menu/GetItemConfirm").activeSelf);
 		Assert.Equal("200", Host.Find("Menu/GetItemConfirm/Price").GetComponent<UnityEngine.UI.Text>().text);
-		Run("call Menu GetItemConfirm", "frames 30");
+		Run(Buy);
+		Assert.False(Shows("GetItemConfirm"));
 		Assert.Equal(16800, Globals.coins);
 		Assert.Equal(20, Globals.timeBonus);
 		Assert.True(Host.Find("Menu/PurchaseMessage/Bought").activeSelf);
 
-		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/levelhex", "frames 30", "call Menu GetItemConfirm", "frames 30");
+		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/levelhex", "frames 30");
+		Run(Buy);
 		Assert.Equal(20, Globals.tokens);
 		Assert.True(Globals.data.scenes[1].unlocked);
 		Assert.False(Host.Find("Menu/Shop/levelhex/Icon").activeSelf);
 
-		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/warpbonus_infinity", "frames 30", "call Menu GetItemConfirm", "frames 30");
+		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/warpbonus_infinity", "frames 30");
+		Run(Buy);
 		Assert.Equal(6800, Globals.coins);
 		Assert.True(PurchasedItems.warpInfinity);
 		Assert.Equal("∞", Host.Find("Menu/BonusInfo/PushBonus/Text").GetComponent<UnityEngine.UI.Text>().text);
 
-		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/noads", "frames 30", "call Menu GetItemConfirm", "frames 30");
+		Run("key Escape", "frames 30", "call Menu GetItem @Menu/Shop/noads", "frames 30");
+		Run(Buy);
 		Assert.Equal(1800, Globals.coins);
 		Assert.False(Globals.menu.btnNoAds.activeSelf);
 		Assert.True(Host.Find("Menu/PurchaseMessage/NoAds").activeSelf);
@@ -145,13 +154,11 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void TheDeveloperScriptsRunWhenAttached()
+	public void TheDeveloperScriptsRunInTheScene()
 	{
 		Launch();
-		var go = new GameObject("Developer", typeof(RectTransform), typeof(TestRect), typeof(CorTest), typeof(DrawCoinPos), typeof(Test), typeof(TestCrack));
-		new GameObject("Vector", typeof(Button2DVector)).transform.SetParent(go.transform);
-		Run("frames 30");
 		Assert.Contains("RectTransform : (1.0, 1.0, 1.0)", log);
+		GameObject go = Host.Find("Developer");
 		Vector3 moved = go.transform.position;
 		Assert.NotEqual(Vector3.zero, moved);
 		Run("key Q", "frames 30");

@@ -123,7 +123,7 @@ public class OnlineTests : Game
 	}
 
 	[Fact]
-	public void TamperedCoinsFlagThePlayerWhoseScoresAreThenRefused()
+	public void TamperedCoinsOrBestScoreFlagThePlayerWhoseScoresAreThenRefused()
 	{
 		Submit("Ann", 5000);
 		Launch();
@@ -141,6 +141,11 @@ public class OnlineTests : Game
 		Run("call Menu PostScoresDataUI", "frames 2");
 		Assert.Equal(Lang.strUploadFiled, Upload);
 		Assert.DoesNotContain(server.Best("deathpipe", "alltime"), p => p.Value == 900);
+
+		PlayerPrefs.SetInt("PlayerBestScore", 50000);
+		Launch();
+		Launch();
+		Assert.Equal(1, Globals.ch);	// and still at the launch after
 	}
 
 	[Fact]

@@ -84,7 +84,7 @@ public class PlayTests : Game
 		Assert.True(Steer(() => AngleOf(coin.coinModel.transform, coin.transform.parent.parent), () => Globals.coins == 1), "the coin is taken");
 		Assert.Equal("1", Globals.timer.tmCoins.text);
 		Run("frames 6");
-		Assert.True(coin.coinModel.GetComponent<Renderer>().material.color.a < 0.5f, "the coin fades");
+		Assert.Matches(@"colour RGBA\([^)]*, 0\.[0-4]\d*\)", Host.Show(coin.coinModel.transform, ""));	// the coin fades
 		Run("frames 90");
 		Assert.False(coin, "the taken coin is gone");
 		Assert.Empty(errors);
@@ -230,6 +230,16 @@ public class PlayTests : Game
 	public void ACoinLineFillsThePointsBackToTheLastCoinOrIsTakenAway()
 	{
 		Launch();
+		GiveBonuses(0, 0, 100);
+		Random.InitState(2);	// a run whose random sequence draws a wide obstacle, which leaves room for a line
+		Play();
+		Assert.True(Until(() =>
+		{
+			if (Globals.gameState == State.gameOver) Run("call Track/Motor/CameraPivot/Main Camera ChangeContinueState true");
+			return Obstacles.Any(o => Coins(o.transform).Length > 1);
+		}, 630), "the generator lays a coin line");
+		Run("call GameController StopGame", "frames 30");
+
 		Globals.gameState = State.game;
 		ObstacleSequence sequence = Globals.mainScene.obstacleSequences[0];
 		GameObject block = sequence.availableObstacles[0];

@@ -25,6 +25,12 @@ public class SceneryTests : Game
 	public void TheLevelsSceneryTheMenusAndTheEffectsRunWithoutAnError()
 	{
 		Launch();
+		Transform switcher = Host.Find("Menu/Main/LevelSwitcher").transform;
+		Vector3 at = switcher.position;
+		Run("call Menu HideScreen @Menu/Main", "frames 5");
+		Assert.NotEqual(at, switcher.position);	// the screen's elements slide out and back
+		Run("frames 30", "call Menu ShowScreen @Menu/Main", "frames 30");
+		Assert.Equal(at, switcher.position);
 		foreach (string screen in new[] { "Scores", "Shop", "NameConfirm", "BonusInfo" })
 			Run("call Menu ShowScreen @Menu/" + screen, "frames 20");
 		Look();

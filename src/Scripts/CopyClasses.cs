@@ -528,6 +528,8 @@ public class Sys : MonoBehaviour
                 materials[i].main.CopyPropertiesFromMaterial(materials[i].high);
                 materials[i].main.SetColor("_LightColor", lc);
             }
+            foreach (Transform each in Globals.envContainer)
+                UnityEngine.Object.Destroy(each.gameObject);
             if (Globals.mainScene.envObjects)
             {
                 GameObject go = UnityEngine.Object.Instantiate(Globals.mainScene.envObjects, Vector3.zero, Quaternion.identity);

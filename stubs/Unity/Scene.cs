@@ -36,6 +36,7 @@ namespace UnityEngine
 
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
+		public bool HasProperty(string property) => colors.ContainsKey(property) || floats.ContainsKey(property);
 		public void SetColor(string property, Color c) => colors[property] = c;
 		public float GetFloat(string property) => floats.TryGetValue(property, out float f) ? f : 0;
 		public void SetFloat(string property, float f) => floats[property] = f;

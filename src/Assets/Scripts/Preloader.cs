@@ -73,8 +73,9 @@ public class Preloader : MonoBehaviour
 		if (!firstLaunch) {
 			Globals.launchCounter++;
 			PlayerPrefs.SetInt ("SystemCounter", Globals.launchCounter);
-			PlayerPrefs.SetString ("SystemHash", MD5.MD5Sum (Globals.launchCounter.ToString () + Globals.bestScore.ToString () +
-				Globals.lastSendedScore.ToString () + "REG_SECRET_PLACEHOLDER"));
+			if (Globals.ch == 0)	//a hash that failed is not signed again
+				PlayerPrefs.SetString ("SystemHash", MD5.MD5Sum (Globals.launchCounter.ToString () + Globals.bestScore.ToString () +
+					Globals.lastSendedScore.ToString () + "REG_SECRET_PLACEHOLDER"));
 		}
 
 		if (Globals.rateCounter >= 0 && Globals.launchCounter >= Globals.rateCounter)
