@@ -394,18 +394,18 @@ public static class DeathPipeScene
 		C<AudioSource>(menu).clip = Clip("menuSwoosh", 0.3f);
 		var m2d = C<Menu2D>(menu);
 		m2d.enabled = !gui;
+		// A screen; each element that is not a Button2D slides out along its vector as the screen hides, and back as it shows.
 		UiElement Panel(string name, Action<GameObject> set = null, bool active = false) =>
-			C<UiElement>(Make(menu, name, Ts(typeof(RectTransform), typeof(CanvasGroup), typeof(UiElement)), set, active));
-		// A screen's element slides out along its vector as the screen hides, and back as it shows.
-		void Slides(GameObject go)
-		{
-			if (go.transform.parent.GetComponent<CanvasGroup>())
-				go.AddComponent<UiElement>().vector = RT(Make(go, "Vector", UI, v => RT(v).anchoredPosition = new Vector2(0, -200)));
-		}
+			C<UiElement>(Make(menu, name, Ts(typeof(RectTransform), typeof(CanvasGroup), typeof(UiElement)), go =>
+			{
+				set?.Invoke(go);
+				foreach (Transform element in go.transform.Cast<Transform>().Where(t => !t.GetComponent<Button2D>()).ToArray())
+					element.gameObject.AddComponent<UiElement>().vector = RT(Make(element.gameObject, "Vector", UI, v => RT(v).anchoredPosition = new Vector2(0, -200)));
+			}, active));
 		GameObject Txt(GameObject parent, string name, string text, bool active = true) =>
-			Make(parent, name, Ts(typeof(RectTransform), typeof(Text)), go => { C<Text>(go).text = text; Slides(go); }, active);
+			Make(parent, name, Ts(typeof(RectTransform), typeof(Text)), go => C<Text>(go).text = text, active);
 		GameObject Group(GameObject parent, string name, string text, bool active = true) =>
-			Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)), go => { Txt(go, "Text", text); Slides(go); }, active);
+			Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image)), go => Txt(go, "Text", text), active);
 		GameObject Button(GameObject parent, string name, params Type[] more) => Make(parent, name, Ts(typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(Button2D)).Concat(more).ToArray(), go =>
 		{
 			C<Button2D>(go).uiImage = C<UnityEngine.UI.Image>(go);
@@ -431,7 +431,6 @@ public static class DeathPipeScene
 			info.labTokens = Label(Group(main, "Tokens", ""));
 			Make(main, "LevelSwitcher", Ts(typeof(RectTransform), typeof(ScrollRect), typeof(LevelSwitcher)), go =>
 			{
-				Slides(go);
 				var switcher = C<LevelSwitcher>(go);
 				switcher.scrollrect = C<ScrollRect>(go);
 				GameObject content = Make(go, "Content", UI, c => RT(c).sizeDelta = new Vector2(2000, 200));
