@@ -228,15 +228,16 @@ public static class DeathPipeScene
 					go.transform.localRotation = at;
 					C<BoxCollider>(go).size = new Vector3(1.6f, 1.2f, 1);
 				});
-				int rows = 6 / blocks.Length + 2;	// over 20 fragments in all: SplitOff ruins it below 20
-				for (int j = 0; j < 4 * rows; j++)
+				// 24 fragments or a few more in all: SplitOff ruins the obstacle once fewer than 20 are left
+				int per = (24 + blocks.Length - 1) / blocks.Length, cols = per >= 8 ? 4 : 2, rows = (per + cols - 1) / cols;
+				for (int j = 0; j < cols * rows; j++)
 					fragments.Add(C<CrackedFragment>(Make(cracked, "Fragment" + i + "_" + j, Ts(typeof(MeshRenderer), typeof(BoxCollider), typeof(CrackedFragment)), go =>
 					{
 						go.layer = 8;
 						Renderer(go, "Obstacle");
-						go.transform.localPosition = at * new Vector3(j % 4 * 0.4f - 0.6f, -Wall - 0.6f + (j / 4 + 0.5f) * 1.2f / rows, 0);
+						go.transform.localPosition = at * new Vector3((j % cols + 0.5f) * 1.6f / cols - 0.8f, -Wall - 0.6f + (j / cols + 0.5f) * 1.2f / rows, 0);
 						go.transform.localRotation = at;
-						C<BoxCollider>(go).size = new Vector3(0.4f, 1.2f / rows, 1);
+						C<BoxCollider>(go).size = new Vector3(1.6f / cols, 1.2f / rows, 1);
 					})));
 			}
 			ob.colliders = colliders.transform;
