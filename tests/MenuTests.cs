@@ -19,6 +19,9 @@ public class MenuTests : Game
 		Run("key Escape", "frames 30");
 		Assert.True(Shows("Main"));
 		Assert.False(Shows("Exit"));
+		Run("call Menu ShowLab @Menu/Exit", "frames 30");
+		Assert.Equal(1f, Host.Find("Menu/Exit").GetComponent<CanvasGroup>().alpha);
+		Run("call Menu HideLab @Menu/Exit", "frames 30");
 
 		foreach (var (screen, state) in new[] { ("Settings", 4), ("Shop", 6), ("BonusInfo", 7) })
 		{
@@ -81,6 +84,7 @@ public class MenuTests : Game
 		Globals.tokens = 120;
 		Sys.SaveCoins();
 		Run("call Menu HideScreen @Menu/Main", "call Menu ShowScreen @Menu/Shop", "call Menu SetMenuState 6", "frames 30");
+		Assert.Equal(1f, Host.Find("Menu/Shop/noads/Text").GetComponent<UnityEngine.UI.Text>().color.a);
 
 		Run("call Menu GetItem @Menu/Shop/timebonus_20", "frames 30");
 		Assert.True(Host.Find("Menu/GetItemConfirm").activeSelf);
@@ -145,6 +149,10 @@ public class MenuTests : Game
 		Assert.Equal(4, Globals.mainScene.id);
 		Assert.True(Globals.menu.soonLevelLabel.activeSelf);
 		Assert.False(Globals.menu.lockedLevelLabel.activeSelf);
+		Run("mouse down 640 600");
+		Host.Find("Menu/Main/LevelSwitcher/Content").transform.localPosition = new Vector3(-1700, 0, 0);	// the scroll rect dragged past the last level
+		Run("mouse up 640 600", "frames 60");
+		Assert.Equal(4, Globals.mainScene.id);
 
 		Run("call Menu/Main/LevelSwitcher SetButtonNext -4", "frames 60");
 		Assert.Equal(0, Globals.mainScene.id);

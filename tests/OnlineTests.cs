@@ -69,6 +69,13 @@ public class OnlineTests : Game
 		Run("call Menu GetScoresDataUI today", "frames 1");
 		Assert.Equal(Lang.strConnectionFiled, Info);
 		Assert.DoesNotContain("Bob", Row(0));
+		Globals.nameChanged = 1;
+		Run("call Menu PostScoresDataUI", "frames 2", "call Menu UploadConfirmHide");
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+		Run("call Menu GetScoresDataUI month");
+		Assert.Equal(Lang.strLoading, Info);	// the download that closing the upload window started again is stopped
+		Run("frames 1");
+		Assert.Contains("Bob", Row(0));
 		Assert.Empty(errors);
 	}
 

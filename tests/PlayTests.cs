@@ -184,6 +184,14 @@ public class PlayTests : Game
 		Assert.True(Until(() => !ObstaclePlacer.isPushOut, 900), "the obstacles come back after the cooldown");
 		Run("frames 120");
 		Assert.All(Obstacles, o => Assert.True(o.colliders.gameObject.activeSelf));
+
+		Launch();
+		GiveBonuses(0, 1, 0);
+		Play();
+		Run("call Track/Motor/CameraPivot BlocksPushActive", "frames 10", "call Track/Motor/CameraPivot BlocksPushActive");	// the warp button again ends it early
+		Assert.True(Until(() => Cooldown.isAvailable[1], 120));
+		Run("frames 30");
+		Assert.Equal(new[] { true, false, false }, Host.Find("Track/Motor/CameraPivot/Main Camera/HUD3D/CooldownController").GetComponent<Cooldown>().lines.Skip(1).Select(l => l.GetComponent<Renderer>().enabled));
 		Assert.Empty(errors);
 	}
 

@@ -379,7 +379,7 @@ public class Sys : MonoBehaviour
         else
         {
             text = hs_get.text;
-            if (text.Substring(0, 6).Equals("true01"))
+            if (text.StartsWith("true01", System.StringComparison.Ordinal))
             {
                 text = text.Substring(6);
                 text = text.Replace("#", "  ");
@@ -409,7 +409,7 @@ public class Sys : MonoBehaviour
         else
         {
             text = hs_post.text;
-            if (text.Substring(0, 6).Equals("true01"))
+            if (text.StartsWith("true01", System.StringComparison.Ordinal))
             {
                 Globals.lastSendedScore = Globals.bestScore;
                 PlayerPrefs.SetString("PlayerName", Globals.playerName);

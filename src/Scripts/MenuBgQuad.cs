@@ -18,7 +18,7 @@ public class MenuBgQuad : MonoBehaviour{
 
         alphaPos=Mathf.Lerp(0.9f,0,Mathf.Abs(someVal));
         offset=Random.Range(-10f,10f);
-        GetComponent<Renderer>().material.SetColor("_Color", new Color(0.067f,0.067f,0.067f,alpha+Random.Range(-0.1f,0.1f)));
+        GetComponent<Renderer>().material.SetColor("_Color", new Color(0.067f,0.067f,0.067f,alphaPos+Random.Range(-0.1f,0.1f)));
 
         oldGameState=Globals.gameState;
         startPos=new Vector2(transform.position.x,transform.position.y);

@@ -44,6 +44,7 @@ public class LevelSwitcher : MonoBehaviour {
 				
 				else if(content.localPosition.x > activeButton * -btnWidth + 20) 
 					activeButton = (int)Mathf.Floor(Mathf.Abs(content.localPosition.x) / btnWidth);
+				activeButton = (int)Mathf.Clamp(activeButton, 0, buttons.Length-1);
 				
 			}else skip = false;
 		}	

@@ -456,7 +456,7 @@ public class Menu2D : MonoBehaviour
 
 	public void PlaySwoosh()
 	{
-		GetComponent<AudioSource>().Play();
+		if( Globals.sound != 0 ) GetComponent<AudioSource>().Play();
 	}
 	
 	public void SetMenuState(int state)
@@ -580,8 +580,8 @@ public class Menu2D : MonoBehaviour
 		if( lab )
 		{
 			lab.gameObject.SetActive(true);
-			lab.StartCoroutine(lab.CanvasGroupAlpha(1,0.25f));
 			lab.StopAllCoroutines();
+			lab.StartCoroutine(lab.CanvasGroupAlpha(1,0.25f));
 			UiElement uiScript = (UiElement) lab.GetComponent(typeof(UiElement));			
 			uiScript.Show();
 		}
@@ -869,11 +869,11 @@ public class Menu2D : MonoBehaviour
 	{
 		if( Globals.ch == 0 )
 		{
-			StopCoroutine("GetScoresData");
+			if( coroutineGetScores != null ) StopCoroutine(coroutineGetScores);
 			
-			if( leaderboardState == 1 ) StartCoroutine( "GetScoresData", "today" );
-			if( leaderboardState == 2 ) StartCoroutine( "GetScoresData", "month" );
-			if( leaderboardState == 3 ) StartCoroutine( "GetScoresData", "alltime" );
+			if( leaderboardState == 1 ) coroutineGetScores = StartCoroutine( GetScoresData("today") );
+			if( leaderboardState == 2 ) coroutineGetScores = StartCoroutine( GetScoresData("month") );
+			if( leaderboardState == 3 ) coroutineGetScores = StartCoroutine( GetScoresData("alltime") );
 		}
 		else
 		{		

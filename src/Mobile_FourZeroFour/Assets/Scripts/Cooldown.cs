@@ -161,7 +161,7 @@ public class Cooldown : MonoBehaviour
 			speedCorrection = 1 - coof;
 		}
 
-		lines [id].GetComponent<Renderer> ().enabled = true;
+		for (var i = 0; i < 2; i++) lines [id * 2 + i].GetComponent<Renderer> ().enabled = true;
 
 		print ("cooldown start " + state);
 
@@ -193,7 +193,7 @@ public class Cooldown : MonoBehaviour
 
 		if (!state)
 		{
-			lines [id].GetComponent<Renderer> ().enabled = false;
+			for (var i = 0; i < 2; i++) lines [id * 2 + i].GetComponent<Renderer> ().enabled = false;
 		}
 
 		print ("cooldown stop " + state);

@@ -46,7 +46,7 @@ public class Button2D : MonoBehaviour
 	public virtual void Start()
 	{
 		if (uiImage) uiRect = (RectTransform)uiImage.GetComponent (typeof(RectTransform));
-		if (uiTextGlow) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
+		if (uiText) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
 		if (uiText) uiRect = (RectTransform)uiText.GetComponent (typeof(RectTransform));
 		startPosition = uiRect.anchoredPosition;
 
@@ -155,7 +155,7 @@ public class Button2D : MonoBehaviour
 		if (!isInit) 
 		{
 			if (uiImage) uiRect = (RectTransform)uiImage.GetComponent (typeof(RectTransform));
-			if (uiTextGlow) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
+			if (uiText) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
 			if (uiText) uiRect = (RectTransform)uiText.GetComponent (typeof(RectTransform));
 			startPosition = uiRect.anchoredPosition;
 
@@ -176,7 +176,7 @@ public class Button2D : MonoBehaviour
 		if (!isInit) 
 		{
 			if (uiImage) uiRect = (RectTransform)uiImage.GetComponent (typeof(RectTransform));
-			if (uiTextGlow) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
+			if (uiText) uiTextGlow = (Outline)uiText.GetComponent(typeof(Outline));
 			if (uiText) uiRect = (RectTransform)uiText.GetComponent (typeof(RectTransform));
 			startPosition = uiRect.anchoredPosition;
 
@@ -185,7 +185,7 @@ public class Button2D : MonoBehaviour
 
 		action = true;
 		startTimeHide = Time.realtimeSinceStartup;
-		currentPos = (Vector3)(vector.anchoredPosition.normalized * 200f);
+		currentPos = startPosition + (Vector3)((vector.anchoredPosition - (Vector2)startPosition).normalized * 200f);
 		targetPos = startPosition;
 	}
 

@@ -85,7 +85,7 @@ public class ScrollingList
 			}
 			else
 			{
-				mouseForce.y /= 62f * UnityEngine.Time.deltaTime;
+				mouseForce.y /= 1f + 2f * UnityEngine.Time.deltaTime;
 				touchOffset += mouseForce.y;
 			}
 		}
@@ -139,7 +139,7 @@ public class ScrollingList
 		}
 		else
 		{
-			lineRect.y += (float)lines / 2f;
+			lineRect.y += lineRect.height * (float)lines / 2f;
 			style.alignment = UnityEngine.TextAnchor.LowerCenter;
 			style.fontStyle = UnityEngine.FontStyle.Bold;
 			string text4 = null;

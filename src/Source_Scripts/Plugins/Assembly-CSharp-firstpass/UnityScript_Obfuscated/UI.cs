@@ -32,7 +32,7 @@ public class UI : UnityEngine.MonoBehaviour
 		result = false;
 		if (Globals.gameState == State.menu)
 		{
-			if (Sys.PointInTriangle(UnityEngine.Input.mousePosition, vector, vector2, vector3))
+			if (Sys.PointInTriangle(UnityEngine.GUIUtility.ScreenToGUIPoint(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)), vector, vector2, vector3))
 			{
 				UnityEngine.GUIStyle gUIStyle;
 				gUIStyle = new UnityEngine.GUIStyle();

@@ -15,8 +15,8 @@ public class CrackedFragment : MonoBehaviour {
 	
 	public virtual void Update () {
 		if (Globals.gameState == State.game && isDetached) {
-			gravity -= Time.deltaTime * 1;
-			Vector3 translation = moveVector * factor * Time.deltaTime + new Vector3(0, gravity, 0);
+			gravity -= Time.deltaTime * 60;
+			Vector3 translation = moveVector * factor * Time.deltaTime + new Vector3(0, gravity, 0) * Time.deltaTime;
 			transform.Translate(translation, Space.World);
 			transform.Rotate(rotateVector * rotFactor * Time.deltaTime);
 			if (transform.position.y < -100)
