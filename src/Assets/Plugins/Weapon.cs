@@ -22,40 +22,40 @@ public class Weapon : UnityEngine.MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		int num = (int)UnityEngine.Mathf.Repeat((float)Globals.track.nearestPointNumber, 165f);
-		int num2 = (int)UnityEngine.Mathf.Repeat((float)(Globals.track.nearestPointNumber + 1), 165f);
-		int num3 = (int)UnityEngine.Mathf.Repeat((float)(Globals.track.nearestPointNumber + 2), 165f);
-		int num4 = (int)UnityEngine.Mathf.Repeat((float)(Globals.track.nearestPointNumber + 3), 165f);
-		UnityEngine.Vector3 vector = (Globals.track.points[num2].position - Globals.track.points[num3].position).normalized;
-		UnityEngine.Vector3 vector2 = (Globals.track.points[num3].position - Globals.track.points[num4].position).normalized;
-		float num5 = UnityEngine.Vector3.Distance(Globals.track.points[num].position, Globals.track.points[num2].position);
-		float num6 = UnityEngine.Vector3.Distance(camControl.transform.position, Globals.track.points[num2].position);
-		UnityEngine.Vector3 vector3 = -UnityEngine.Vector3.Lerp(vector2, vector, num6 / num5);
-		vectorToCamera = UnityEngine.Quaternion.Lerp(vectorToCamera, UnityEngine.Quaternion.LookRotation(vector3), UnityEngine.Time.smoothDeltaTime * 10f);
+		int nearestPoint = (int)UnityEngine.Mathf.Repeat(Globals.track.nearestPointNumber, 165f);
+		int nextPoint = (int)UnityEngine.Mathf.Repeat(Globals.track.nearestPointNumber + 1, 165f);
+		int secondPoint = (int)UnityEngine.Mathf.Repeat(Globals.track.nearestPointNumber + 2, 165f);
+		int thirdPoint = (int)UnityEngine.Mathf.Repeat(Globals.track.nearestPointNumber + 3, 165f);
+		UnityEngine.Vector3 nextDirection = (Globals.track.points[nextPoint].position - Globals.track.points[secondPoint].position).normalized;
+		UnityEngine.Vector3 secondDirection = (Globals.track.points[secondPoint].position - Globals.track.points[thirdPoint].position).normalized;
+		float segmentLength = UnityEngine.Vector3.Distance(Globals.track.points[nearestPoint].position, Globals.track.points[nextPoint].position);
+		float cameraToNext = UnityEngine.Vector3.Distance(camControl.transform.position, Globals.track.points[nextPoint].position);
+		UnityEngine.Vector3 lookDirection = -UnityEngine.Vector3.Lerp(secondDirection, nextDirection, cameraToNext / segmentLength);
+		vectorToCamera = UnityEngine.Quaternion.Lerp(vectorToCamera, UnityEngine.Quaternion.LookRotation(lookDirection), UnityEngine.Time.smoothDeltaTime * 10f);
 		if (Globals.weaponID == 1)
 		{
 		}
 		else if (!draw)
 		{
-			transform.rotation = UnityEngine.Quaternion.LookRotation(vector3);
+			transform.rotation = UnityEngine.Quaternion.LookRotation(lookDirection);
 		}
-		UnityEngine.Vector3 vector4 = transform.localEulerAngles;
-		vector4.z = 0f;
-		transform.localEulerAngles = vector4;
+		UnityEngine.Vector3 localEulerAngles = transform.localEulerAngles;
+		localEulerAngles.z = 0f;
+		transform.localEulerAngles = localEulerAngles;
 		float angSpeed = camControl.angSpeed;
 		if (Globals.weaponID == 1)
 		{
-			float num15 = UnityEngine.Mathf.Lerp(transform.localPosition.x, angSpeed / 6f, UnityEngine.Time.smoothDeltaTime * 5f);
+			float newX = UnityEngine.Mathf.Lerp(transform.localPosition.x, angSpeed / 6f, UnityEngine.Time.smoothDeltaTime * 5f);
 			UnityEngine.Vector3 localPosition = transform.localPosition;
-			localPosition.x = num15;
+			localPosition.x = newX;
 			transform.localPosition = localPosition;
 		}
 		else
 		{
-			float num18 = UnityEngine.Mathf.Lerp(transform.localPosition.x, angSpeed / 20f, UnityEngine.Time.smoothDeltaTime * 10f);
-			UnityEngine.Vector3 localPosition2 = transform.localPosition;
-			localPosition2.x = num18;
-			transform.localPosition = localPosition2;
+			float newX = UnityEngine.Mathf.Lerp(transform.localPosition.x, angSpeed / 20f, UnityEngine.Time.smoothDeltaTime * 10f);
+			UnityEngine.Vector3 localPosition = transform.localPosition;
+			localPosition.x = newX;
+			transform.localPosition = localPosition;
 		}
 	}
 
