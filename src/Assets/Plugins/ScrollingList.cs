@@ -72,12 +72,12 @@ public class ScrollingList
 		}
 		if (current.type == UnityEngine.EventType.Repaint)
 		{
-			float num = (float)UnityEngine.Screen.width / 1280f;
+			float scale = (float)UnityEngine.Screen.width / 1280f;
 			mouseSpeed = mouseOldPos - mouse;
 			mouseOldPos = mouse;
-			style.padding.left = (int)(15f * num);
-			style.padding.right = (int)(45f * num);
-			style.fontSize = (int)(32f * num);
+			style.padding.left = (int)(15f * scale);
+			style.padding.right = (int)(45f * scale);
+			style.fontSize = (int)(32f * scale);
 			if (locked)
 			{
 				touchOffset += mouseSpeed.y;
@@ -93,9 +93,9 @@ public class ScrollingList
 		{
 			touchOffset = 0f;
 		}
-		if (touchOffset > rect.height / (float)lines * 100f - rect.height)
+		if (touchOffset > rect.height / lines * 100f - rect.height)
 		{
-			touchOffset = rect.height / (float)lines * 100f - rect.height;
+			touchOffset = rect.height / lines * 100f - rect.height;
 		}
 		if (!period.Equals(oldPeriod))
 		{
@@ -103,7 +103,7 @@ public class ScrollingList
 			mouseForce.y = 0f;
 			touchOffset = 0f;
 		}
-		UnityEngine.Rect area = new UnityEngine.Rect(0f, -touchOffset, rect.width, rect.height * (100f / (float)lines));
+		UnityEngine.Rect area = new UnityEngine.Rect(0f, -touchOffset, rect.width, rect.height * (100f / lines));
 		UnityEngine.GUI.BeginGroup(rect);
 		UnityEngine.Color bgColor = UnityEngine.GUI.color;
 		bgColor.a = alpha;
@@ -113,52 +113,52 @@ public class ScrollingList
 		fullColor.a = 1f;
 		UnityEngine.GUI.color = fullColor;
 		UnityEngine.Rect lineRect = area;
-		lineRect.height = rect.height / (float)lines;
-		string[] array = players.Split(new char[1] { "\n"[0] });
+		lineRect.height = rect.height / lines;
+		string[] rows = players.Split(new char[1] { "\n"[0] });
 		if (dataIsLoaded)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < rows.Length; i++)
 			{
-				lineRect.y = lineRect.height * (float)i + area.y;
-				string text3 = string.Empty;
-				string num2 = string.Empty;
-				if (array[i].Contains("\t"))
+				lineRect.y = lineRect.height * i + area.y;
+				string playerText = string.Empty;
+				string scoreText = string.Empty;
+				if (rows[i].Contains("\t"))
 				{
-					text3 = array[i].Remove(array[i].IndexOf("\t"));
-					text3 = ((i >= 99) ? text3.Insert(text3.IndexOf(".") + 1, "  ") : text3.Insert(text3.IndexOf(".") + 1, "    "));
-					num2 = array[i].Substring(array[i].IndexOf("\t") + 1);
+					playerText = rows[i].Remove(rows[i].IndexOf("\t"));
+					playerText = ((i >= 99) ? playerText.Insert(playerText.IndexOf(".") + 1, "  ") : playerText.Insert(playerText.IndexOf(".") + 1, "    "));
+					scoreText = rows[i].Substring(rows[i].IndexOf("\t") + 1);
 				}
 				UnityEngine.Color textColor = style.normal.textColor;
 				textColor.a = textAlpha;
 				style.normal.textColor = textColor;
 				style.alignment = UnityEngine.TextAnchor.LowerLeft;
-				UnityEngine.GUI.Label(lineRect, text3, style);
+				UnityEngine.GUI.Label(lineRect, playerText, style);
 				style.alignment = UnityEngine.TextAnchor.LowerRight;
-				UnityEngine.GUI.Label(lineRect, num2, style);
+				UnityEngine.GUI.Label(lineRect, scoreText, style);
 			}
 		}
 		else
 		{
-			lineRect.y += lineRect.height * (float)lines / 2f;
+			lineRect.y += lineRect.height * lines / 2f;
 			style.alignment = UnityEngine.TextAnchor.LowerCenter;
 			style.fontStyle = UnityEngine.FontStyle.Bold;
-			string text4 = null;
+			string messageText = null;
 			if (message.Contains("Error!"))
 			{
-				text4 = message.Replace("Error!", string.Empty);
+				messageText = message.Replace("Error!", string.Empty);
 				style.normal.textColor = new UnityEngine.Color(1f, 0.39f, 0f, 0.7f);
 			}
 			else if (message.Contains("Warning!"))
 			{
-				text4 = message.Replace("Warning!", string.Empty);
+				messageText = message.Replace("Warning!", string.Empty);
 				style.normal.textColor = new UnityEngine.Color(1f, 0.39f, 0f, 0.7f);
 			}
 			else if (message.Contains("Notify!"))
 			{
-				text4 = message.Replace("Notify!", string.Empty);
+				messageText = message.Replace("Notify!", string.Empty);
 				style.normal.textColor = new UnityEngine.Color(0.4f, 0.95f, 0.36f, 0.6f);
 			}
-			UnityEngine.GUI.Label(lineRect, text4, style);
+			UnityEngine.GUI.Label(lineRect, messageText, style);
 		}
 		UnityEngine.GUI.EndGroup();
 		UnityEngine.GUI.color = color;
