@@ -17,27 +17,27 @@ public class UI : UnityEngine.MonoBehaviour
 		bool result;
 		UnityEngine.Texture texture;
 		UnityEngine.Color color;
-		UnityEngine.Vector2 vector;
-		UnityEngine.Vector2 vector2;
-		UnityEngine.Vector2 vector3;
-		float num;
+		UnityEngine.Vector2 tip;
+		UnityEngine.Vector2 topCorner;
+		UnityEngine.Vector2 bottomCorner;
+		float pulse;
 		float a;
 		texture = content.texNormal;
 		color = UnityEngine.GUI.color;
-		vector = new UnityEngine.Vector2(rect.xMin + rect.width * 1f, rect.yMax - rect.height / 2f);
-		vector2 = new UnityEngine.Vector2(rect.xMin + rect.width * 0.2f, rect.yMin - rect.width * 0.2f);
-		vector3 = new UnityEngine.Vector2(rect.xMin + rect.width * 0.2f, rect.yMax + rect.width * 0.2f);
-		num = (UnityEngine.Mathf.Sin(UnityEngine.Time.time * 4f) + 1f) / 2f;
-		a = UnityEngine.Mathf.Lerp(0.6f, 1f, num);
+		tip = new UnityEngine.Vector2(rect.xMin + rect.width * 1f, rect.yMax - rect.height / 2f);
+		topCorner = new UnityEngine.Vector2(rect.xMin + rect.width * 0.2f, rect.yMin - rect.width * 0.2f);
+		bottomCorner = new UnityEngine.Vector2(rect.xMin + rect.width * 0.2f, rect.yMax + rect.width * 0.2f);
+		pulse = (UnityEngine.Mathf.Sin(UnityEngine.Time.time * 4f) + 1f) / 2f;
+		a = UnityEngine.Mathf.Lerp(0.6f, 1f, pulse);
 		result = false;
 		if (Globals.gameState == State.menu)
 		{
-			if (Sys.PointInTriangle(UnityEngine.GUIUtility.ScreenToGUIPoint(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)), vector, vector2, vector3))
+			if (Sys.PointInTriangle(UnityEngine.GUIUtility.ScreenToGUIPoint(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)), tip, topCorner, bottomCorner))
 			{
-				UnityEngine.GUIStyle gUIStyle;
-				gUIStyle = new UnityEngine.GUIStyle();
+				UnityEngine.GUIStyle style;
+				style = new UnityEngine.GUIStyle();
 				a = 1f;
-				if (UnityEngine.GUI.RepeatButton(new UnityEngine.Rect(rect.x - rect.width / 2f, rect.y - rect.height / 2f, rect.width * 2f, rect.height * 2f), string.Empty, gUIStyle))
+				if (UnityEngine.GUI.RepeatButton(new UnityEngine.Rect(rect.x - rect.width / 2f, rect.y - rect.height / 2f, rect.width * 2f, rect.height * 2f), string.Empty, style))
 				{
 					texture = content.texActive;
 					content.scaleOffset = UnityEngine.Mathf.Lerp(content.scaleOffset, 100f, 0.2f);
@@ -77,22 +77,22 @@ public class UI : UnityEngine.MonoBehaviour
 		result = false;
 		UnityEngine.Texture texture;
 		UnityEngine.Color color;
-		UnityEngine.Vector2 vector;
-		UnityEngine.GUIStyle gUIStyle;
+		UnityEngine.Vector2 mouse;
+		UnityEngine.GUIStyle style;
 		float a;
 		texture = content.texNormal;
 		color = UnityEngine.GUI.color;
-		vector = UnityEngine.Input.mousePosition;
-		vector.y = UnityEngine.Screen.height - vector.y;
-		vector = UnityEngine.GUIUtility.ScreenToGUIPoint(vector);
-		gUIStyle = new UnityEngine.GUIStyle();
+		mouse = UnityEngine.Input.mousePosition;
+		mouse.y = UnityEngine.Screen.height - mouse.y;
+		mouse = UnityEngine.GUIUtility.ScreenToGUIPoint(mouse);
+		style = new UnityEngine.GUIStyle();
 		a = color.a;
 		if (Globals.gameState == State.menu)
 		{
-			if (rect.Contains(vector))
+			if (rect.Contains(mouse))
 			{
 				a = 1f;
-				if (UnityEngine.GUI.RepeatButton(rect, string.Empty, gUIStyle))
+				if (UnityEngine.GUI.RepeatButton(rect, string.Empty, style))
 				{
 					texture = content.texActive;
 					content.scaleOffset = UnityEngine.Mathf.Lerp(content.scaleOffset, 1.3f, 0.4f);
