@@ -29,8 +29,8 @@ public class PlayerNameField
 		UnityEngine.Vector2 mouse = UnityEngine.Input.mousePosition;
 		mouse.y = UnityEngine.Screen.height - mouse.y;
 		mouse = UnityEngine.GUIUtility.ScreenToGUIPoint(mouse);
-		bool flag;
-		flag = false;
+		bool mouseOver;
+		mouseOver = false;
 		UnityEngine.Rect fieldRect = new UnityEngine.Rect(position.x, position.y, 1f, 1f);
 		UnityEngine.Rect hitRect = new UnityEngine.Rect(position.x - style.fontSize * 0.6f, position.y - style.fontSize * 1.5f, (float)UnityEngine.Screen.width - position.x, style.fontSize * 1.5f);
 		if (alpha <= 0f)
@@ -43,7 +43,7 @@ public class PlayerNameField
 		style.fontSize = (int)fontSize;
 		if (hitRect.Contains(mouse))
 		{
-			flag = true;
+			mouseOver = true;
 			if (UnityEngine.Input.GetMouseButtonDown(0) && clickable)
 			{
 				locked = true;
@@ -57,7 +57,7 @@ public class PlayerNameField
 		}
 		if (UnityEngine.Input.GetMouseButtonUp(0))
 		{
-			if (flag && locked)
+			if (mouseOver && locked)
 			{
 				result = true;
 			}
