@@ -23,16 +23,16 @@ public class WeaponAim : UnityEngine.MonoBehaviour
 		{
 			float distance;
 			UnityEngine.Transform parent;
-			float num3;
-			float num4;
+			float angleFrom180;
+			float localY;
 			UnityEngine.Transform[] gunTargetList = Obstacle.gunTargetList;
 			for (int i = 0; i < gunTargetList.Length; i++)
 			{
 				distance = UnityEngine.Vector3.Distance(gunTargetList[i].position, transform.position);
 				parent = gunTargetList[i].parent;
 				gunTargetList[i].parent = transform.parent.parent;
-				num3 = UnityEngine.Mathf.Abs(gunTargetList[i].localEulerAngles.z - 180f);
-				num4 = gunTargetList[i].localPosition.y;
+				angleFrom180 = UnityEngine.Mathf.Abs(gunTargetList[i].localEulerAngles.z - 180f);
+				localY = gunTargetList[i].localPosition.y;
 				gunTargetList[i].parent = parent;
 				if (UnityEngine.Vector3.Angle(gunTargetList[i].up, UnityEngine.Camera.main.transform.up) < 90f && UnityEngine.Vector3.Angle(gunTargetList[i].up * -1f, UnityEngine.Camera.main.transform.forward) < 90f && distance < nearestDistance)
 				{
