@@ -1304,8 +1304,8 @@ public class Menu : MonoBehaviour {
 		}
 	}
 
-	public virtual void AnimRingButtons(Vector2 v2) {
-		ringAnimOffset = Vector2.Lerp(ringAnimOffset, v2, 0.1f);
+	public virtual void AnimRingButtons(Vector2 targetOffset) {
+		ringAnimOffset = Vector2.Lerp(ringAnimOffset, targetOffset, 0.1f);
 	}
 
 	public virtual IEnumerator HideMain(float timeScale, float delay) {
