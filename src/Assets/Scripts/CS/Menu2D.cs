@@ -764,7 +764,7 @@ public class Menu2D : MonoBehaviour
 		string txt = null; 
 
 		UploadConfirmShow();
-		UploadConfirmMessage( Lang.strUploading, 0 );
+		UploadConfirmMessage( Lang.strUploading, (int)TextType.INFO );
 
 		yield return hs_post;
 
