@@ -14,10 +14,8 @@ public class Sys : MonoBehaviour
 
 	public new static float SmoothLerp(float a, float b, float t)
 	{
-		float result = default(float);
 		float c = Mathf.Lerp(-(Mathf.PI / 2), (Mathf.PI / 2), Mathf.Clamp01(t));
-		result = Mathf.Lerp(a, b, ((Mathf.Sin(c) + 1.0f) / 2.0f));
-		return result;
+		return Mathf.Lerp(a, b, ((Mathf.Sin(c) + 1.0f) / 2.0f));
 	}
 
 	public new static UnityScript.Lang.Array CopyArray(UnityScript.Lang.Array arr)
@@ -50,7 +48,7 @@ public class Sys : MonoBehaviour
 			float varH;
 			varH = h * 6.0f;
 			int varI;
-			varI = (int) Mathf.FloorToInt(varH);
+			varI = Mathf.FloorToInt(varH);
 			float var_1;
 			var_1 = varH - varI;
 			float var_2;
@@ -139,14 +137,11 @@ public class Sys : MonoBehaviour
 
 	public new static Vector2 AngleToVector2(float angle)
 	{
-		Vector2 result = default(Vector2);
-		result = new Vector2(Mathf.Sin(angle * Mathf.Deg2Rad), Mathf.Cos(angle * Mathf.Deg2Rad));
-		return result;
+		return new Vector2(Mathf.Sin(angle * Mathf.Deg2Rad), Mathf.Cos(angle * Mathf.Deg2Rad));
 	}
 
 	public new static string ScoreString(float score)
 	{
-		string result = null;
 		int minutes = (int) Mathf.Floor(score / 60);
 		int seconds = (int) Mathf.Floor(score - (minutes * 60));
 		int mseconds = (int) (Mathf.Floor(score * 100) - (seconds * 100) - (minutes * 60 * 100));
@@ -165,8 +160,7 @@ public class Sys : MonoBehaviour
 		{
 			mniprefix = "0";
 		}
-		result = minprefix + minutes + ":" + secprefix + seconds + ":" + mniprefix + mseconds;
-		return result;
+		return minprefix + minutes + ":" + secprefix + seconds + ":" + mniprefix + mseconds;
 	}
 
 	public new static bool PointInTriangle(Vector2 point, Vector2 v1, Vector2 v2, Vector2 v3)
