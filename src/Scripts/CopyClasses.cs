@@ -499,12 +499,12 @@ public class Sys : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Globals.envContainer);
             while (enumerator.MoveNext())
             {
-                object obj = enumerator.Current;
-                if (!(obj is Transform))
+                object item = enumerator.Current;
+                if (!(item is Transform))
                 {
-                    obj = RuntimeServices.Coerce(obj, typeof(Transform));
+                    item = RuntimeServices.Coerce(item, typeof(Transform));
                 }
-                Transform each = (Transform) obj;
+                Transform each = (Transform) item;
                 UnityEngine.Object.Destroy(each.gameObject);
                 UnityRuntimeServices.Update(enumerator, each);
             }
@@ -606,9 +606,9 @@ public class Test : MonoBehaviour
         timer = Time.realtimeSinceStartup;
         while (true)
         {
-            float val;
-            val = Time.realtimeSinceStartup - timer;
-            if (Mathf.Lerp(0, 1, val) == 1)
+            float elapsed;
+            elapsed = Time.realtimeSinceStartup - timer;
+            if (Mathf.Lerp(0, 1, elapsed) == 1)
             {
                 break;
             }
@@ -628,9 +628,9 @@ public class TimeDilationEffect : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float alpha_1 = Mathf.Lerp(1, 0, Mathf.Abs(Time.timeScale - Globals.slowTime) / (1 - Globals.slowTime));
+		float alpha = Mathf.Lerp(1, 0, Mathf.Abs(Time.timeScale - Globals.slowTime) / (1 - Globals.slowTime));
 		float phase = Sys.SmoothLerp(1, 0.6f, Mathf.PingPong(Time.realtimeSinceStartup, 1));
-		float resAlpha = alpha_1 * phase;
+		float resAlpha = alpha * phase;
 		Color color = ((Graphic)img).color;
 		color.a = resAlpha;
 		((Graphic)img).color = color;
