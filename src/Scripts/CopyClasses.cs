@@ -631,29 +631,29 @@ public class TimeDilationEffect : MonoBehaviour
 		float alpha = Mathf.Lerp(1, 0, Mathf.Abs(Time.timeScale - Globals.slowTime) / (1 - Globals.slowTime));
 		float phase = Sys.SmoothLerp(1, 0.6f, Mathf.PingPong(Time.realtimeSinceStartup, 1));
 		float resAlpha = alpha * phase;
-		Color color = ((Graphic)img).color;
+		Color color = img.color;
 		color.a = resAlpha;
-		((Graphic)img).color = color;
+		img.color = color;
 	}
 
     public new virtual void SetColor(Color c)
     {
-        Color red = ((Graphic)img).color;
+        Color red = img.color;
         red.r = c.r;
-        ((Graphic)img).color = red;
-        Color green = ((Graphic)img).color;
+        img.color = red;
+        Color green = img.color;
         green.g = c.g;
-        ((Graphic)img).color = green;
-        Color blue = ((Graphic)img).color;
+        img.color = green;
+        Color blue = img.color;
         blue.b = c.b;
-        ((Graphic)img).color = blue;
+        img.color = blue;
     }
 
     public new virtual void Reset()
     {
-        Color color = ((Graphic)img).color;
+        Color color = img.color;
         color.a = 0;
-        ((Graphic)img).color = color;
+        img.color = color;
     }
 
 	public new virtual void Main() {}

@@ -11,7 +11,7 @@ public class Filler : MonoBehaviour {
 			foreach (Transform j in i)
 			if (j.name.Equals("Text")) {
 				((Text)j.GetComponent(typeof(Text))).font = font;
-				((Graphic)((Text)j.GetComponent(typeof(Text)))).color = new Color32(128, 128, 128, 255);
+				((Text)j.GetComponent(typeof(Text))).color = new Color32(128, 128, 128, 255);
 			}
 		}
 	}
