@@ -8,8 +8,8 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		transform.localRotation = Quaternion.Lerp(transform.localRotation, ((Component)Globals.player).transform.parent.localRotation, Time.deltaTime * 5);
+		transform.localRotation = Quaternion.Lerp(transform.localRotation, Globals.player.transform.parent.localRotation, Time.deltaTime * 5);
 		
-		drone.transform.rotation = Quaternion.LookRotation(drone.transform.position - ((Component)Camera.main).transform.position, transform.up);
+		drone.transform.rotation = Quaternion.LookRotation(drone.transform.position - Camera.main.transform.position, transform.up);
 	}
 }

@@ -25,7 +25,7 @@ public class Explosion : MonoBehaviour {
 			smokeGO.transform.position = transform.position;
 			smokeGO.transform.parent = transform.parent;
 			((SmokeParticle)smokeGO.GetComponent(typeof(SmokeParticle))).size = smokeSize;
-			((Component)((SmokeParticle)smokeGO.GetComponent(typeof(SmokeParticle)))).GetComponent<Renderer>().material.color = smokeColor;
+			((SmokeParticle)smokeGO.GetComponent(typeof(SmokeParticle))).GetComponent<Renderer>().material.color = smokeColor;
 		}
 		
 		if (!fire) {
@@ -52,7 +52,7 @@ public class Explosion : MonoBehaviour {
 				if (frame == 3)
 					offset = new Vector2(0.5f, 0.5f);
 				
-				float ang = UnityEngine.Random.Range((float)0, (float)360);
+				float ang = UnityEngine.Random.Range(0f, 360f);
 				Vector3 angles = transform.localEulerAngles;
 				angles.z = ang;
 				transform.localEulerAngles = angles;
@@ -81,6 +81,6 @@ public class Explosion : MonoBehaviour {
 			}
 		}
 		
-		transform.rotation = Quaternion.LookRotation(transform.position - ((Component)Camera.main).transform.position, Vector3.up);
+		transform.rotation = Quaternion.LookRotation(transform.position - Camera.main.transform.position, Vector3.up);
 	}
 }

@@ -29,8 +29,8 @@ public class GameColors : MonoBehaviour {
 			else
 				nextChangeDistance += 100000;
 				
-			hsvPos += 0.25f + UnityEngine.Random.Range((float)0, (float)0.25f);
-			hsvPos = UnityEngine.Random.Range((float)0, (float)1);
+			hsvPos += 0.25f + UnityEngine.Random.Range(0f, 0.25f);
+			hsvPos = UnityEngine.Random.Range(0f, 1f);
 			Color newColor = Sys.HSV(hsvPos, 1, 1);
 			Globals.track.StartCoroutine(Globals.track.SetColor(newColor, 0.9f));
 		}

@@ -4,7 +4,7 @@ using UnityEngine;
 public class TestRect : MonoBehaviour {
 
 	public virtual void Start () {
-		print("RectTransform : " +((RectTransform)((RectTransform)GetComponent(typeof(RectTransform)))).localScale);
+		print("RectTransform : " +((RectTransform)GetComponent(typeof(RectTransform))).localScale);
 	}
 	
 	public virtual void Update () {
