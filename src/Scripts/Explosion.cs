@@ -29,9 +29,9 @@ public class Explosion : MonoBehaviour {
 		}
 		
 		if (!fire) {
-			Color newAlpha = GetComponent<Renderer>().material.color;
-			newAlpha.a = 0;
-			GetComponent<Renderer>().material.color = newAlpha;
+			Color color = GetComponent<Renderer>().material.color;
+			color.a = 0;
+			GetComponent<Renderer>().material.color = color;
 			startTime = -1;
 		}
 	}
