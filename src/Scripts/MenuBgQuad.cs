@@ -14,9 +14,9 @@ public class MenuBgQuad : MonoBehaviour{
     public void Start(){
         Globals.menuBG.visibleQuads++;
 
-        float someVal=transform.localPosition.y/12;
+        float relHeight=transform.localPosition.y/12;
 
-        alphaPos=Mathf.Lerp(0.9f,0,Mathf.Abs(someVal));
+        alphaPos=Mathf.Lerp(0.9f,0,Mathf.Abs(relHeight));
         offset=Random.Range(-10f,10f);
         GetComponent<Renderer>().material.SetColor("_Color", new Color(0.067f,0.067f,0.067f,alphaPos+Random.Range(-0.1f,0.1f)));
 
