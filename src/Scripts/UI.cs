@@ -37,10 +37,10 @@ public class ObstacleSequence {
 	private float force;
 
 	public virtual Obstacle CreateObstacle (GameObject obstaclePrefab, int point, float forceAngle) {
-		Transform point2 = Globals.track.points[point];
+		Transform trackPoint = Globals.track.points[point];
 		force = forceAngle;
 		GameObject obstacle = (GameObject)GameObject.Instantiate(obstaclePrefab, Vector3.zero, Quaternion.identity);
-		obstacle.transform.parent = point2;
+		obstacle.transform.parent = trackPoint;
 		obstacle.transform.localPosition = Vector3.zero;
 		obstacle.name = "Obstacle" + point.ToString();
 		obstacle.transform.localEulerAngles = new Vector3(0, 0, GetNextAngle());
