@@ -18,11 +18,11 @@ public class DrawCoinPos : MonoBehaviour {
 			foreach (Transform j in i)
 			if (j.GetComponent(typeof(Obstacle)))
 				for (int v = 0; v < ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles.Length; v++) {
-					float[] at = ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles;
-					at[v] = Mathf.Repeat(at[v], 360);
+					float[] angles = ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles;
+					angles[v] = Mathf.Repeat(angles[v], 360);
 					Vector3 start = j.position;
-					Vector3 dir = j.position + j.TransformDirection(new Vector3(Mathf.Sin(at[v] * 0.0174532924f), Mathf.Cos(at[v] * 0.0174532924f), 0)).normalized * 4;
-					Debug.DrawLine(start, dir, new Color(1, 0.4f, 0));
+					Vector3 end = j.position + j.TransformDirection(new Vector3(Mathf.Sin(angles[v] * 0.0174532924f), Mathf.Cos(angles[v] * 0.0174532924f), 0)).normalized * 4;
+					Debug.DrawLine(start, end, new Color(1, 0.4f, 0));
 				}
 		
 	}
