@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ObstaclePushOutEffect : MonoBehaviour{
 
-    private bool flag;
+    private bool isPlayed;
     private float alpha;
     private float srcAlpha;
     private float timer;
@@ -14,17 +14,17 @@ public class ObstaclePushOutEffect : MonoBehaviour{
     public AudioClip clipIn;
 
     public void Start(){
-        flag=false;
+        isPlayed=false;
     }
     public void Update () {
-        if (!flag){
-            flag=true;
+        if (!isPlayed){
+            isPlayed=true;
             timer=Time.time;
             GetComponent<AudioSource>().Play();
         }
     }
     public void Reset(){
-        flag=false;
+        isPlayed=false;
         srcAlpha=alpha;
         GetComponent<AudioSource>().Stop();
     }
@@ -39,7 +39,7 @@ public class ObstaclePushOutEffect : MonoBehaviour{
         isStateOut=state;
     }
     public void Disable(){
-        flag=true;
+        isPlayed=true;
         GetComponent<AudioSource>().Stop();
 
         alpha = 0;
