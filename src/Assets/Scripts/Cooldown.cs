@@ -49,9 +49,8 @@ public class Cooldown : MonoBehaviour
 		{
 			srcColors [i] = transform.GetChild (i).GetComponent<Renderer> ().material.color;
 
-			int a = 0;
 			var color = transform.GetChild(i).GetComponent<Renderer>().material.color;
-			color.a = a;
+			color.a = 0;
 			transform.GetChild(i).GetComponent<Renderer>().material.color = color;
 		}
 
@@ -207,16 +206,14 @@ public class Cooldown : MonoBehaviour
 			{
 				pauseColors [i] = transform.GetChild (i).GetComponent<Renderer> ().material.color;
 
-				int a = 0;
 				var color = transform.GetChild(i).GetComponent<Renderer>().material.color;
-				color.a = a;
+				color.a = 0;
 				transform.GetChild(i).GetComponent<Renderer>().material.color = color;
 			} 
 			else 
 			{
-				var a = pauseColors [i].a;
 				var color = transform.GetChild(i).GetComponent<Renderer>().material.color;
-				color.a = a;
+				color.a = pauseColors [i].a;
 				transform.GetChild(i).GetComponent<Renderer>().material.color = color;
 			}
 		}
@@ -228,9 +225,8 @@ public class Cooldown : MonoBehaviour
 
 		for (var i = 0; i < srcColors.Length; i++)
 		{
-			int a = 0;
 			var color = transform.GetChild(i).GetComponent<Renderer>().material.color;
-			color.a = a;
+			color.a = 0;
 			transform.GetChild(i).GetComponent<Renderer>().material.color = color;
 		}
 	}
