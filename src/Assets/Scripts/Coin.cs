@@ -50,9 +50,8 @@ public class Coin : MonoBehaviour
 			if (isCoin)	Globals.coins++;
 			else Globals.tokens++;
 		
-			var a = 0.5f;
 			var color = coinModel.GetComponent<Renderer>().material.color;
-			color.a = a;
+			color.a = 0.5f;
 			coinModel.GetComponent<Renderer>().material.color = color;
 			coinModel.transform.localScale = startScale * 1.6f;
 
