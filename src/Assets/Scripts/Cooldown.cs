@@ -147,7 +147,7 @@ public class Cooldown : MonoBehaviour
         float coof = lines[id * 2].GetComponent<Renderer>().material.color.a;
 		float speedCorrection = coof;
 
-		var flag = false;
+		var done = false;
 
 		float fadeTime = 0.2f;
         float srcAlpha = coof, destAlpha = 0;
@@ -166,13 +166,13 @@ public class Cooldown : MonoBehaviour
 
         float timeOffset = 0;
 
-		while (!flag) 
+		while (!done) 
 		{
             if (Globals.gameState != State.pause) 
             {
                 timeOffset = Time.realtimeSinceStartup - timer;
 				val = (Time.realtimeSinceStartup - timer) / fadeTime / speedCorrection;
-				if (Mathf.Lerp (0, 1f, val) == 1f) flag = true;
+				if (Mathf.Lerp (0, 1f, val) == 1f) done = true;
 
 				for (var i = 0; i < 4; i++) 
 				{		

@@ -40,7 +40,7 @@ public class HUD : MonoBehaviour
 
 	public IEnumerator ShowBonusValue (int id)
 	{
-		bool flag = false;
+		bool done = false;
 		float timer = Time . realtimeSinceStartup;
 
 		UnityEngine.UI.Image image = (UnityEngine.UI.Image)timeBonusValue . transform . parent . gameObject . GetComponent (typeof(UnityEngine.UI.Image));
@@ -59,10 +59,10 @@ public class HUD : MonoBehaviour
 
 		bool setBonusFlag = false;
 
-		while (!flag) {
+		while (!done) {
 			float t = Time . realtimeSinceStartup - timer;
 			if (t > 3.0f)
-				flag = true;
+				done = true;
 
 			if (t <= 0.25f) {
 				float val = Mathf . Lerp (0.0f, 1.0f, t * 4.0f);
