@@ -47,7 +47,7 @@ public class Player : MonoBehaviour
 					Globals.gameState = State.gameOver;
 
 					ScoreInfo.Refresh();
-					Globals.menu.SetMenuState(12);
+					Globals.menu.SetMenuState((int)MenuState.liveBonus);
 				}
 				else
 				{
@@ -156,7 +156,7 @@ public class Player : MonoBehaviour
 		Sys.SaveScore();
 		Sys.SaveCoins();
 
-		Globals.menu.menuState = 0;
+		Globals.menu.menuState = (int)MenuState.mainMenu;
 
 		Globals.hud.timeBonusValue.transform.parent.gameObject.SetActive (false);
 		Globals.hud.pushBonusValue.transform.parent.gameObject.SetActive (false);
@@ -172,7 +172,7 @@ public class Player : MonoBehaviour
 
 		Globals.gameState = State.menu;
 		Globals.lastScore = Globals.score;
-		Globals.menu.menuState = 0;
+		Globals.menu.menuState = (int)MenuState.mainMenu;
 		
 		Globals.lightColor = Color.red;
 		Globals.track.StopAllCoroutines();		
@@ -217,7 +217,7 @@ public class Player : MonoBehaviour
 			Globals.menu.HideScreen (Globals.menu.backGradient);
 			Globals.gameController.PauseGame(false, 2f);
 
-			Globals.menu.SetMenuState(1);
+			Globals.menu.SetMenuState((int)MenuState.inGame);
 
 			Globals.liveBonus--;
 			Sys.SaveCoins();
