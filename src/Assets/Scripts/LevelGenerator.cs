@@ -30,7 +30,7 @@ public class LevelGenerator : MonoBehaviour {
 	}
 	
 	public virtual void Update(){
-		if(Globals.gameState == 1){
+		if(Globals.gameState == State.game){
 			//set new sequence
 			if(Time.time > sequenceTimer){
 				float higherBorder = Random.Range(6f, 30f);
@@ -148,7 +148,7 @@ public class LevelGenerator : MonoBehaviour {
 					Coin c = CreateCoin(0, (Obstacle)c2.transform.parent.GetComponent(typeof(Obstacle)));
 					c.transform.position = Vector3.Lerp(Globals.track.points[(int)Mathf.Repeat(tPoint+1, Globals.track.points.Length)].position,
 					                                    Globals.track.points[tPoint].position,
-					                                    i/((float) pointBetween));
+					                                    i/pointBetween);
 					al.Push(c);
 				}
 			
@@ -200,7 +200,7 @@ public class LevelGenerator : MonoBehaviour {
 		float ctimer = Time.time;
 		float cinterval = 0.05f;
 		int skip = 2;
-		int coins = (int)Mathf.Floor((interval - 2 - 5)/skip);
+		int obstacleCount = (int)Mathf.Floor((interval - 2 - 5)/skip);
 		ObstacleSequence s = Globals.mainScene.obstacleSequences[Globals.mainScene.obstacleSequences.Length - 1];
 		
 		int length = Mathf.Min(s.availableObstacles.Length, 5);
@@ -208,11 +208,11 @@ public class LevelGenerator : MonoBehaviour {
 		float angle = Random.Range(0, 3) * 1.8f;
 		angle += Mathf.Lerp(1, 0, angle);
 		
-		while(coins > 0){
+		while(obstacleCount > 0){
 			if (!(Time.time <= ctimer + cinterval)){
 				mainSequence.CreateObstacle(o, point, angle);
 				point = (int)Mathf.Repeat(point - skip, Globals.track.points.Length);
-				coins--;
+				obstacleCount--;
 				ctimer = Time.time;
 			}
 			yield return null;
