@@ -44,15 +44,15 @@ public class LevelSwitcher : MonoBehaviour {
 				
 				else if(content.localPosition.x > activeButton * -btnWidth + 20) 
 					activeButton = (int)Mathf.Floor(Mathf.Abs(content.localPosition.x) / btnWidth);
-				activeButton = (int)Mathf.Clamp(activeButton, 0, buttons.Length-1);
+				activeButton = Mathf.Clamp(activeButton, 0, buttons.Length-1);
 				
 			}else skip = false;
 		}	
 	}
 
-	public virtual void SetButtonNext(int num){
-		activeButton += num;
-		activeButton = (int)Mathf.Clamp(activeButton, 0, buttons.Length-1);
+	public virtual void SetButtonNext(int step){
+		activeButton += step;
+		activeButton = Mathf.Clamp(activeButton, 0, buttons.Length-1);
 		skip = true;
 	}
 
