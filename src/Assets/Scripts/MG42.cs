@@ -48,7 +48,7 @@ public class MG42 : MonoBehaviour {
 			foreach (Transform i in muzzle.transform){
 				//scale
 				float r = Random.Range(1.4f, 2.4f);
-				i.localScale = (Vector2)new Vector2(r, r);
+				i.localScale = new Vector2(r, r);
 				
 				//rotate
 				float rotation = Sys.StepAngle(Random.Range(0, 359), 45);
@@ -73,9 +73,9 @@ public class MG42 : MonoBehaviour {
 			Color color = smokePlane.GetComponent<Renderer>().material.color;
 			color.a = sAlpha;
 			smokePlane.GetComponent<Renderer>().material.color = color;
-			float rand = Mathf.Repeat(-Time.time*3, 1);
+			float offsetY = Mathf.Repeat(-Time.time*3, 1);
 			Vector2 offset = smokePlane.GetComponent<Renderer>().material.mainTextureOffset;
-			offset.y =  rand;
+			offset.y =  offsetY;
 			smokePlane.GetComponent<Renderer>().material.mainTextureOffset = offset;
 		}
 		
@@ -86,9 +86,9 @@ public class MG42 : MonoBehaviour {
 				Ray ray = Camera.main.ScreenPointToRay(new Vector2(Screen.width/2f, Screen.height/2f));
 				
 				//addition
-				float value = 0.02f;
+				float spread = 0.02f;
 				
-				ray.direction = (transform.forward + new Vector3(Random.Range(-value, value), Random.Range(-value, value), Random.Range(-value, value))).normalized;
+				ray.direction = (transform.forward + new Vector3(Random.Range(-spread, spread), Random.Range(-spread, spread), Random.Range(-spread, spread))).normalized;
 				
 				
 				
