@@ -58,7 +58,7 @@ public class Button2D : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (!action) uiRect.anchoredPosition = Vector2.Lerp (uiRect.anchoredPosition, (Vector2)targetPos, 0.1f);
+		if (!action) uiRect.anchoredPosition = Vector2.Lerp (uiRect.anchoredPosition, targetPos, 0.1f);
 		else 
 		{
 			float t = (Time.realtimeSinceStartup - startTimeHide) * 4f;
@@ -66,7 +66,7 @@ public class Button2D : MonoBehaviour
 			if (t > 1) action = false;
 		}
 
-		uiRect.localScale = (Vector2)Vector2.Lerp (uiRect.localScale, maxScale, 0.2f);
+		uiRect.localScale = Vector2.Lerp (uiRect.localScale, maxScale, 0.2f);
 	} 
 
 	public virtual void SetState(bool pressed)
@@ -77,17 +77,15 @@ public class Button2D : MonoBehaviour
 			if (uiImage)
 			{
 				uiImage.sprite = normalSpr;
-				var a = normalAlpha;
 				var color = uiImage.color;
-				color.a = a;
+				color.a = normalAlpha;
 				uiImage.color = color;
 			}
 			if (uiTextGlow) uiTextGlow.enabled = false;
 			if (uiText) 
 			{
-				var a = normalAlpha;
 				var color = uiText.color;
-				color.a = a;
+				color.a = normalAlpha;
 				uiText.color = color;
 			}
 			maxScale = startScale;
@@ -101,17 +99,15 @@ public class Button2D : MonoBehaviour
 				if (uiImage)
 				{
 					uiImage.sprite = pressedSpr;
-					var a = pressedAlpha;
 					var color = uiImage.color;
-					color.a = a;
+					color.a = pressedAlpha;
 					uiImage.color = color;
 				}
 				if (uiTextGlow) uiTextGlow.enabled = true;
 				if (uiText) 
 				{
-					var a = pressedAlpha;
 					var color = uiText.color;
-					color.a = a;
+					color.a = pressedAlpha;
 					uiText.color = color;
 				}
 				maxScale = startScale * scaleFactor;
