@@ -37,9 +37,9 @@ public class Lightning : MonoBehaviour {
 				timer = Time.time;
 			}
 			
-			float x = size + (Time.time - startTime)/lifeTime + 1;
+			float scale = size + (Time.time - startTime)/lifeTime + 1;
 			
-			transform.localScale = new Vector3(x, x, x);
+			transform.localScale = new Vector3(scale, scale, scale);
 			float alpha = Mathf.Lerp(1, 0, (Time.time - startTime)/lifeTime);
 			
 			Color color = GetComponent<Renderer>().material.color;
