@@ -13,13 +13,13 @@ public class LookAtCamera : MonoBehaviour {
 			transform.rotation = Quaternion.LookRotation(transform.position- Camera.main.transform.position);
 		}else{
 			
-	        Transform dir = Camera.main.transform;
+	        Transform cam = Camera.main.transform;
 	
-	        Vector3 localTarget  = -dir.InverseTransformPoint(transform.position);
+	        Vector3 localTarget  = -cam.InverseTransformPoint(transform.position);
 	
-	        Vector3 localDir     = dir.InverseTransformPoint(new Vector3(localTarget.x, localTarget.y, 0));
-	        float x = (-Mathf.Sign(localTarget.x));
-	        float localAngleVer  = Vector2.Angle(new Vector2(0, 1), new Vector2(localTarget.x, localTarget.y)) * x;
+	        Vector3 localDir     = cam.InverseTransformPoint(new Vector3(localTarget.x, localTarget.y, 0));
+	        float sign = (-Mathf.Sign(localTarget.x));
+	        float localAngleVer  = Vector2.Angle(new Vector2(0, 1), new Vector2(localTarget.x, localTarget.y)) * sign;
 	        
 	        transform.localEulerAngles = transform.localEulerAngles.SetZ(localAngleVer);
 		}	
