@@ -8,14 +8,14 @@ public class PineTreeRotator : MonoBehaviour
 
 	public void Start ()
 	{
-		int val = UnityEngine . Random . Range (0, 360);
+		int angle = UnityEngine . Random . Range (0, 360);
 		Vector3 euler = transform . localEulerAngles;
-		euler . y = val;
+		euler . y = angle;
 		transform . localEulerAngles = euler;
 		if (ball) {
-			val = UnityEngine . Random . Range (-30, 30);
+			angle = UnityEngine . Random . Range (-30, 30);
 			euler = transform . localEulerAngles;
-			euler . z = val;
+			euler . z = angle;
 			transform . localEulerAngles = euler;
 		}
 	}
