@@ -244,15 +244,15 @@ public class Track: MonoBehaviour {
 			m.SetColor ("_LightColor", Color.red);
 		}
 		
-		var m2 = Globals.data.lightMaterials.sequenceMaterial;
-		if(m2){
-			m2.color = new Color(1,1,1,1);
-			m2.SetColor("_LightColor", Color.red);
+		var ms = Globals.data.lightMaterials.sequenceMaterial;
+		if(ms){
+			ms.color = new Color(1,1,1,1);
+			ms.SetColor("_LightColor", Color.red);
 		}
-		var m3 = Globals.data.lightMaterials.oldSequenceMaterial;
-		if(m3){
-			m3.color = new Color(1,1,1,1);
-			m3.SetColor("_LightColor", Color.red);
+		var mOld = Globals.data.lightMaterials.oldSequenceMaterial;
+		if(mOld){
+			mOld.color = new Color(1,1,1,1);
+			mOld.SetColor("_LightColor", Color.red);
 		}
 		
 	}
