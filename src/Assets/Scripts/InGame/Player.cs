@@ -74,7 +74,7 @@ public class Player : MonoBehaviour
 
 	public void Explode()
 	{
-		GameObject explosionGo = (GameObject)Instantiate(Globals.data.other.explosion, Vector3.zero, Quaternion.identity);
+		GameObject explosionGo = Instantiate(Globals.data.other.explosion, Vector3.zero, Quaternion.identity);
 		Explosion explode = (Explosion) (explosionGo.GetComponent (typeof(Explosion)));
 		explode.lifeTime = 0.167f; //1/6 sec
 		explode.fireSize = 1;

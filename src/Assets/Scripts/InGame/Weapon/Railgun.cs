@@ -122,7 +122,7 @@ public class Railgun : MonoBehaviour
 		CrackedFragment crackedFragment;
 		GameObject gunLaser;
 		
-		gunLaser = (GameObject) Instantiate (laserPrefab, Vector3.zero, Quaternion.identity);
+		gunLaser = Instantiate (laserPrefab, Vector3.zero, Quaternion.identity);
 		gunLaser.transform.position = pivot[id].position - pivot[id].forward*5;
 		gunLaser.transform.eulerAngles = pivot[id].eulerAngles;
 		StartCoroutine (HideBeam (gunLaser));
