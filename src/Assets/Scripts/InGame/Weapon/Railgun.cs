@@ -147,10 +147,10 @@ public class Railgun : MonoBehaviour
 		
 		while (!goalIsReached)
 		{
-			float val = (Time.time - timer) * 0.5f;
-			if (val > 1) goalIsReached = true;
+			float progress = (Time.time - timer) * 0.5f;
+			if (progress > 1) goalIsReached = true;
 
-			float nextAlpha = Mathf.Lerp(1, 0, val*4);
+			float nextAlpha = Mathf.Lerp(1, 0, progress*4);
 			Color nextColor = beam.GetComponent<Renderer>().material.color;
 			nextColor.a = nextAlpha;
 			beam.GetComponent<Renderer>().material.color = nextColor;

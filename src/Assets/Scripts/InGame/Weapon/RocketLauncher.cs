@@ -45,12 +45,12 @@ public class RocketLauncher : MonoBehaviour
 
 		while (!goalIsReached)
 		{		
-			float val = (Time.time - timer)*1f;
+			float progress = (Time.time - timer)*1f;
 
-			if (rockets[0]) rockets[0].transform.localPosition = Vector3.Lerp (startPos0, Vector3.zero, val);
-			if (rockets[1]) rockets[1].transform.localPosition = Vector3.Lerp (startPos1, Vector3.zero, val);
+			if (rockets[0]) rockets[0].transform.localPosition = Vector3.Lerp (startPos0, Vector3.zero, progress);
+			if (rockets[1]) rockets[1].transform.localPosition = Vector3.Lerp (startPos1, Vector3.zero, progress);
 			
-			if (val >= 1)
+			if (progress >= 1)
 				goalIsReached = true;
 			
 			yield return null;
