@@ -21,7 +21,7 @@ public class DrawCoinPos : MonoBehaviour {
 					float[] angles = ((Obstacle)j.GetComponent(typeof(Obstacle))).coinAngles;
 					angles[v] = Mathf.Repeat(angles[v], 360);
 					Vector3 start = j.position;
-					Vector3 end = j.position + j.TransformDirection(new Vector3(Mathf.Sin(angles[v] * 0.0174532924f), Mathf.Cos(angles[v] * 0.0174532924f), 0)).normalized * 4;
+					Vector3 end = j.position + j.TransformDirection(new Vector3(Mathf.Sin(angles[v] * Mathf.Deg2Rad), Mathf.Cos(angles[v] * Mathf.Deg2Rad), 0)).normalized * 4;
 					Debug.DrawLine(start, end, new Color(1, 0.4f, 0));
 				}
 		
