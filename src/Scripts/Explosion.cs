@@ -21,7 +21,7 @@ public class Explosion : MonoBehaviour {
 		startTime = Time.realtimeSinceStartup;
 		frame = UnityEngine.Random.Range(0, 4);
 		if (smoke) {
-			GameObject smokeGO = (GameObject)GameObject.Instantiate(particlePfb, Vector3.zero, Quaternion.identity);
+			GameObject smokeGO = GameObject.Instantiate(particlePfb, Vector3.zero, Quaternion.identity);
 			smokeGO.transform.position = transform.position;
 			smokeGO.transform.parent = transform.parent;
 			((SmokeParticle)smokeGO.GetComponent(typeof(SmokeParticle))).size = smokeSize;

@@ -39,7 +39,7 @@ public class ObstacleSequence {
 	public virtual Obstacle CreateObstacle (GameObject obstaclePrefab, int point, float forceAngle) {
 		Transform trackPoint = Globals.track.points[point];
 		force = forceAngle;
-		GameObject obstacle = (GameObject)GameObject.Instantiate(obstaclePrefab, Vector3.zero, Quaternion.identity);
+		GameObject obstacle = GameObject.Instantiate(obstaclePrefab, Vector3.zero, Quaternion.identity);
 		obstacle.transform.parent = trackPoint;
 		obstacle.transform.localPosition = Vector3.zero;
 		obstacle.name = "Obstacle" + point.ToString();

@@ -211,7 +211,7 @@ public class GameController : MonoBehaviour
 			Destroy (envChild . gameObject);
 		}
 		if ((Globals . mainScene . envObjects) && (Globals . graphics > 0)) {
-			GameObject envClone = Instantiate (Globals . mainScene . envObjects, Vector3 . zero, Quaternion . identity) as GameObject;
+			GameObject envClone = Instantiate (Globals . mainScene . envObjects, Vector3 . zero, Quaternion . identity);
 			envClone . transform . parent = Globals . envContainer;
 			envClone . transform . localPosition = Vector3 . zero;
 		}

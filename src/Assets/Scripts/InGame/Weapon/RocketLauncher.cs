@@ -80,7 +80,7 @@ public class RocketLauncher : MonoBehaviour
 
 				if (rocketAmount > 0)
 				{
-					rockets[2] = (Rocket) ((Instantiate(rocketModel, Vector3.zero, Quaternion.identity)) as GameObject).GetComponent(typeof(Rocket));
+					rockets[2] = (Rocket) Instantiate(rocketModel, Vector3.zero, Quaternion.identity).GetComponent(typeof(Rocket));
 					rockets[2].transform.parent = points[2];
 					rockets[2].transform.localPosition = Vector3.zero;
 					rockets[2].transform.localEulerAngles = Vector3.zero;
@@ -100,7 +100,7 @@ public class RocketLauncher : MonoBehaviour
 		rockets = new Rocket[points.Length];
 		for (int i = 0; i < points.Length; i++)
 		{
-			Rocket rocketScript = (Rocket) ((Instantiate(rocketModel, Vector3.zero, Quaternion.identity)) as GameObject).GetComponent(typeof(Rocket));
+			Rocket rocketScript = (Rocket) Instantiate(rocketModel, Vector3.zero, Quaternion.identity).GetComponent(typeof(Rocket));
 			
 			rockets[i] = rocketScript;
 			rocketScript.transform.parent = points[i];
